@@ -1,0 +1,44 @@
+using UnityEngine;
+
+/// <summary>
+/// Reacts to the shower touching dirt, water and soap on the baby.
+/// </summary>
+public class ManagerDucha : MonoBehaviour
+{
+	Animator animatorBebe;
+
+	// Use this for initialization
+	void Start ()
+	{
+		animatorBebe = GameObject.FindWithTag("nino_negro").GetComponent<Animator>();
+	}
+	
+	void OnCollisionEnter (Collision collision)
+	{
+		string collisionObject = collision.gameObject.tag;
+
+		if ( collisionObject == "suciedad" )
+		{
+			// Only a crying or angry baby is switched to smiling; other states keep playing.
+			if ( animatorBebe.GetCurrentAnimatorStateInfo(0).IsName("bebe_negro_llora") ||
+			     animatorBebe.GetCurrentAnimatorStateInfo(0).IsName("bebe_enfadado") )
+			{
+				animatorBebe.Play("bebe_sonrie");
+			}
+			ManagerSuciedad managerSuciedad = collision.gameObject.GetComponent<ManagerSuciedad>();
+
+			managerSuciedad.cleanSuciedad();
+		}
+		else if ( collisionObject == "agua" )
+		{
+			ManagerAgua managerAgua = collision.gameObject.GetComponent<ManagerAgua>();
+
+			managerAgua.mojar();
+		}
+		else if ( collisionObject == "jabon")
+		{
+			// Soap bubbles are removed outright when rinsed.
+			Destroy(collision.gameObject);
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Combing always moves the hair one step toward tidy.
+/// </summary>
+public class ManagerPeine : MonoBehaviour
+{	
+	void OnCollisionEnter (Collision collision)
+	{
+		string collisionObject = collision.gameObject.tag;
+		
+		switch(collisionObject)
+		{
+		case "pelo":
+			ManagerPelo managerPelo = collision.gameObject.GetComponent<ManagerPelo>();
+			managerPelo.changePelo(ManagerPelo.PeloStates.Peinado);
+			break;
+		}
+	}
+}

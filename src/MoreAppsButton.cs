@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class MoreAppsButton : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	public void gotoHomeCollection()
+	{
+		Application.LoadLevel(8);
+	}
+}

@@ -36,6 +36,10 @@ public enum AnalyticsCharacterType
 	IZAN,
 	PONG,
 	ABUELO,
+	HOME,
+	PENNY,
+	ALISON,
+	CLAIRE,
 	NONE
 }
 
@@ -48,6 +52,11 @@ public enum AnalyticsNavigationType
 	ITEMSSELECTIONINVENTORY,
 	SPECIAL_POPUP,
 	RATE_POPUP,
+	AD,
+	STORE,
+	OFFER,
+	BTN,
+	CrossPopUp,
 	NONE
 }
 
@@ -56,6 +65,9 @@ public enum AnalyticsSpecialPopUpAction
 	OPEN,
 	BUTTON1,
 	BUTTON2,
+	VIEW,
+	IGNORE,
+	CLICK,
 	NONE
 }
 
@@ -82,6 +94,17 @@ public enum GACartType
 	FREE,							//Cualquier cosa que se descarga gratis
 	NONE
 
+}
+
+/// <summary>
+/// The kind of item a purchase gives, as GAPurchaseConfig assets store it (an int).
+/// </summary>
+public enum GAItemType
+{
+	ITEM,							//One item of a scene (BundleID, BundleID2)
+	GROUP,							//A group of items, e.g. a wardrobe (BundleIDGroup)
+	FULLAPP,						//The whole game without ads (inAppIDAll)
+	NONE
 }
 
 #endregion

@@ -111,8 +111,8 @@ public class ConfigIngamePromoButton : MonoBehaviour {
     }
 
     public void SetButtonPosition (IngamePromoButtonPosition position) {
-        float offsetX       = (int) position == (int) IngamePromoButtonPosition.Home ? OFFSET_X_HOME : OFFSET_X_ACTIVITY;
-        float offsetY       = (int) position == (int) IngamePromoButtonPosition.Home ? OFFSET_Y_HOME : OFFSET_Y_ACTVITY;
+        float offsetX       = (int) position == (int) IngamePromoButtonPosition.HOME ? OFFSET_X_HOME : OFFSET_X_ACTIVITY;
+        float offsetY       = (int) position == (int) IngamePromoButtonPosition.HOME ? OFFSET_Y_HOME : OFFSET_Y_ACTVITY;
         Vector2 offset      = new Vector2 (offsetX, offsetY);
         parentRect.anchoredPosition = offset;
     }

@@ -243,7 +243,7 @@ public class UIManager : MonoBehaviour
 	{
 		SingletonGameObject<ManagerAdvertisements>.Instance.checkAdsBanner(Application.loadedLevel);
 		SingletonGameObject<ManagerAdvertisements>.Instance.checkAdsIntersital(Application.loadedLevel);
-		SingletonGameObject<ManagerPayment>.Instance.initPagosAndroid();
+		SingletonGameObject<ManagerPayment>.Instance.initPagos();
 
 		if(Application.loadedLevel == 1){
 			AnalyticsManager.GetInstance().TrackPlayInScene(AnalyticsCharacterType.HOME);

@@ -33,6 +33,14 @@ public class UIRootScene6 : UIManager
 	}
 
 	public void saveImage(){
+		_pathImage = System.IO.Path.GetFileName(ScreenShotName(Screen.width, Screen.height));
+		try {
+			takeScreenShotFromCamera();
+		} catch (System.Exception e) {
+			saveImageToPhotoAlbumFailedEvent(e.Message);
+			return;
+		}
+		saveImageToPhotoAlbumSucceededEvent();
 	}
 
 	public void sendEmail(){
@@ -60,8 +68,7 @@ public class UIRootScene6 : UIManager
 	
 	public string takeScreenShotFromCamera(){
 
-        // _pathImage is never assigned in this class, so the file name must be set before calling
-        // this.
+        // _pathImage is the file name saveImage sets before calling this.
         string path = System.IO.Path.Combine(Application.persistentDataPath, _pathImage);
         
         Texture2D screenShot = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);

@@ -1,0 +1,137 @@
+// Stand-in for the Unity engine (UnityEngine): the Animator component. The controller's graph is scene
+// data the code does not hold, so there are no transitions: a state is entered by Play and lasts 1 s a
+// cycle; parameters are kept as set (a controller's defaults must be set by whoever builds the object).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public struct AnimatorStateInfo
+	{
+		internal string stateName;
+		private float mNormalizedTime;
+
+		internal AnimatorStateInfo(string stateName, float normalizedTime)
+		{
+			this.stateName = stateName;
+			mNormalizedTime = normalizedTime;
+		}
+
+		public bool IsName(string name)
+		{
+			return name == stateName || name == "Base Layer." + stateName;
+		}
+
+		public float normalizedTime { get { return mNormalizedTime; } }
+		public float length { get { return 1f; } }
+		public bool loop { get { return false; } }
+	}
+
+	public class RuntimeAnimatorController : Object
+	{
+	}
+
+	public class Animator : Behaviour
+	{
+		public RuntimeAnimatorController runtimeAnimatorController;
+		private Dictionary<string, bool> bools = new Dictionary<string, bool>();
+		private Dictionary<string, int> ints = new Dictionary<string, int>();
+		private Dictionary<string, float> floats = new Dictionary<string, float>();
+		private string state = "";
+		private float stateTime;
+		private float clock;
+		private float mSpeed = 1f;
+		private bool ticking;
+
+		private void Awake()
+		{
+			// A clone would share its original's tables: it gets tables of its own.
+			bools = new Dictionary<string, bool>(bools);
+			ints = new Dictionary<string, int>(ints);
+			floats = new Dictionary<string, float>(floats);
+		}
+
+		private void Advance()
+		{
+			float now = Time.time;
+			if (ticking)
+				stateTime += (now - clock) * mSpeed;
+			clock = now;
+		}
+
+		private void OnEnable()
+		{
+			Advance();
+			ticking = true;
+		}
+
+		// As the engine does when an animator is switched off: it starts again from its entry
+		// state with its parameters at their defaults.
+		private void OnDisable()
+		{
+			ticking = false;
+			state = "";
+			stateTime = 0f;
+			bools.Clear();
+			ints.Clear();
+			floats.Clear();
+		}
+
+		public float speed
+		{
+			get { return mSpeed; }
+			set { Advance(); mSpeed = value; }
+		}
+
+		public void Play(string stateName)
+		{
+			Play(stateName, -1, 0f);
+		}
+
+		public void Play(string stateName, int layer)
+		{
+			Play(stateName, layer, 0f);
+		}
+
+		public void Play(string stateName, int layer, float normalizedTime)
+		{
+			Advance();
+			state = stateName;
+			stateTime = float.IsInfinity(normalizedTime) ? 0f : normalizedTime;
+		}
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+		{
+			Advance();
+			return new AnimatorStateInfo(state, stateTime);
+		}
+
+		public void SetBool(string name, bool value) { bools[name] = value; }
+
+		public bool GetBool(string name)
+		{
+			bool v;
+			return bools.TryGetValue(name, out v) && v;
+		}
+
+		public void SetInteger(string name, int value) { ints[name] = value; }
+
+		public int GetInteger(string name)
+		{
+			int v;
+			return ints.TryGetValue(name, out v) ? v : 0;
+		}
+
+		public void SetFloat(string name, float value) { floats[name] = value; }
+
+		public float GetFloat(string name)
+		{
+			float v;
+			return floats.TryGetValue(name, out v) ? v : 0f;
+		}
+
+		// A trigger is a bool that a transition would consume; with no graph it stays set until reset.
+		public void SetTrigger(string name) { bools[name] = true; }
+
+		public void ResetTrigger(string name) { bools[name] = false; }
+	}
+}

@@ -1,0 +1,465 @@
+// Stand-in for the Unity engine (UnityEngine): textures with real pixels (PNG read and written),
+// render textures, sprites, materials, renderers and the UI Image. Nothing is drawn: a render texture
+// holds no picture, so pixels read from one are blank.
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Text;
+
+namespace UnityEngine
+{
+	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, Default = 7 }
+	public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
+	public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
+
+	public class Texture : Object
+	{
+		public virtual int width { get; set; }
+		public virtual int height { get; set; }
+		public TextureWrapMode wrapMode = TextureWrapMode.Repeat;
+		public FilterMode filterMode = FilterMode.Bilinear;
+		public int anisoLevel = 1;
+	}
+
+	public class Texture2D : Texture
+	{
+		// RGBA, 4 bytes a pixel, bottom row first as the engine counts rows; made on first use.
+		private byte[] pixels;
+		private byte[] pendingPng;
+
+		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
+
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
+		{
+			this.width = width;
+			this.height = height;
+			this.format = format;
+		}
+
+		public TextureFormat format { get; private set; }
+
+		private byte[] Pixels
+		{
+			get
+			{
+				if (pixels == null)
+				{
+					pixels = new byte[Math.Max(0, width * height * 4)];
+					if (pendingPng != null)
+						Png.Decode(pendingPng, width, height, pixels);
+					pendingPng = null;
+				}
+				return pixels;
+			}
+		}
+
+		private int Index(int x, int y)
+		{
+			if (wrapMode == TextureWrapMode.Repeat)
+			{
+				x = ((x % width) + width) % width;
+				y = ((y % height) + height) % height;
+			}
+			else
+			{
+				x = Math.Clamp(x, 0, width - 1);
+				y = Math.Clamp(y, 0, height - 1);
+			}
+			return (y * width + x) * 4;
+		}
+
+		public Color GetPixel(int x, int y)
+		{
+			if (width <= 0 || height <= 0)
+				return new Color(0f, 0f, 0f, 0f);
+			byte[] p = Pixels;
+			int i = Index(x, y);
+			return new Color(p[i] / 255f, p[i + 1] / 255f, p[i + 2] / 255f, p[i + 3] / 255f);
+		}
+
+		public void SetPixel(int x, int y, Color color)
+		{
+			if (x < 0 || y < 0 || x >= width || y >= height)
+				return;
+			byte[] p = Pixels;
+			int i = (y * width + x) * 4;
+			p[i] = ToByte(color.r);
+			p[i + 1] = ToByte(color.g);
+			p[i + 2] = ToByte(color.b);
+			p[i + 3] = ToByte(color.a);
+		}
+
+		private static byte ToByte(float v)
+		{
+			return (byte)Math.Round(Math.Clamp(v, 0f, 1f) * 255f);
+		}
+
+		public Color[] GetPixels()
+		{
+			Color[] result = new Color[width * height];
+			for (int y = 0; y < height; y++)
+				for (int x = 0; x < width; x++)
+					result[y * width + x] = GetPixel(x, y);
+			return result;
+		}
+
+		// Copies from the active render texture, which holds no picture: the area becomes opaque black.
+		public void ReadPixels(Rect source, int destX, int destY)
+		{
+			for (int y = 0; y < (int)source.height; y++)
+				for (int x = 0; x < (int)source.width; x++)
+					SetPixel(destX + x, destY + y, Color.black);
+		}
+
+		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
+		{
+			ReadPixels(source, destX, destY);
+		}
+
+		public void Apply() { }
+
+		public void Apply(bool updateMipmaps) { }
+
+		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
+
+		public bool Resize(int width, int height)
+		{
+			this.width = width;
+			this.height = height;
+			pixels = null;
+			pendingPng = null;
+			return true;
+		}
+
+		// Takes a PNG (pixels and size) or a JPEG (size only: its pixels are not decoded and stay blank).
+		public bool LoadImage(byte[] data)
+		{
+			int w, h;
+			if (Png.ReadSize(data, out w, out h))
+			{
+				Resize(w, h);
+				pendingPng = data;
+				return true;
+			}
+			if (Jpeg.ReadSize(data, out w, out h))
+			{
+				Resize(w, h);
+				return true;
+			}
+			return false;
+		}
+
+		public byte[] EncodeToPNG()
+		{
+			return Png.Encode(Pixels, width, height, format != TextureFormat.RGB24);
+		}
+	}
+
+	public class RenderTexture : Texture
+	{
+		public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default) { }
+
+		public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
+		{
+			this.width = width;
+			this.height = height;
+			this.depth = depth;
+			this.format = format;
+		}
+
+		public static RenderTexture active;
+		public int depth;
+		public RenderTextureFormat format;
+
+		public bool Create() { return true; }
+		public void Release() { }
+	}
+
+	public class Sprite : Object
+	{
+		internal Sprite() { }
+
+		public Texture2D texture { get; private set; }
+		public Rect rect { get; private set; }
+		public Vector2 pivot { get; private set; }
+		public float pixelsPerUnit { get; private set; }
+		public Rect textureRect { get { return rect; } }
+
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+		{
+			return Create(texture, rect, pivot, 100f);
+		}
+
+		// pivot is given as a fraction of the rect and kept in pixels, as the engine does.
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
+		{
+			Sprite s = new Sprite();
+			s.texture = texture;
+			s.rect = rect;
+			s.pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
+			s.pixelsPerUnit = pixelsPerUnit;
+			return s;
+		}
+	}
+
+	public class Shader : Object
+	{
+		public static Shader Find(string name)
+		{
+			Shader s = new Shader();
+			s.name = name;
+			return s;
+		}
+	}
+
+	public class Material : Object
+	{
+		public Material(Shader shader) { this.shader = shader; }
+
+		public Material(Material source)
+		{
+			shader = source.shader;
+			renderQueue = source.renderQueue;
+			mainTexture = source.mainTexture;
+			color = source.color;
+			name = source.name;
+		}
+
+		public Shader shader;
+		public int renderQueue = 2000;
+		public Texture mainTexture;
+		public Color color = Color.white;
+	}
+
+	public class Renderer : Component
+	{
+		private Material mMaterial;
+		public bool enabled = true;
+		public Material sharedMaterial;
+		public int sortingOrder;
+		public string sortingLayerName = "Default";
+
+		// The object's own copy of its shared material, made on first use.
+		public Material material
+		{
+			get
+			{
+				if (mMaterial == null)
+					mMaterial = sharedMaterial != null ? new Material(sharedMaterial) : new Material((Shader)null);
+				return mMaterial;
+			}
+			set { mMaterial = value; }
+		}
+	}
+
+	public class ParticleSystemRenderer : Renderer
+	{
+	}
+
+	// PNG: 8-bit colour and grey images, not interlaced, are read; RGB or RGBA is written.
+	internal static class Png
+	{
+		private static readonly byte[] Signature = { 137, 80, 78, 71, 13, 10, 26, 10 };
+		private static uint[] crcTable;
+
+		private static int BE(byte[] d, int i)
+		{
+			return (d[i] << 24) | (d[i + 1] << 16) | (d[i + 2] << 8) | d[i + 3];
+		}
+
+		public static bool ReadSize(byte[] d, out int w, out int h)
+		{
+			w = h = 0;
+			if (d == null || d.Length < 24)
+				return false;
+			for (int i = 0; i < 8; i++)
+				if (d[i] != Signature[i])
+					return false;
+			w = BE(d, 16);
+			h = BE(d, 20);
+			return w > 0 && h > 0;
+		}
+
+		// Fills pixels (RGBA, bottom row first); formats not read leave it blank.
+		public static void Decode(byte[] d, int w, int h, byte[] pixels)
+		{
+			int depth = d[24], type = d[25], interlace = d[28];
+			int channels = type == 0 ? 1 : type == 2 ? 3 : type == 3 ? 1 : type == 4 ? 2 : type == 6 ? 4 : 0;
+			if (depth != 8 || interlace != 0 || channels == 0)
+				return;
+			MemoryStream idat = new MemoryStream();
+			byte[] palette = null, alpha = null;
+			for (int i = 8; i + 8 <= d.Length;)
+			{
+				int len = BE(d, i);
+				string kind = Encoding.ASCII.GetString(d, i + 4, 4);
+				if (kind == "IDAT")
+					idat.Write(d, i + 8, len);
+				else if (kind == "PLTE")
+					palette = d.AsSpan(i + 8, len).ToArray();
+				else if (kind == "tRNS")
+					alpha = d.AsSpan(i + 8, len).ToArray();
+				i += 12 + len;
+			}
+			idat.Position = 0;
+			MemoryStream raw = new MemoryStream();
+			using (ZLibStream z = new ZLibStream(idat, CompressionMode.Decompress))
+				z.CopyTo(raw);
+			byte[] data = raw.ToArray();
+			int stride = w * channels;
+			byte[] prev = new byte[stride], cur = new byte[stride];
+			for (int y = 0; y < h && (y + 1) * (stride + 1) <= data.Length; y++)
+			{
+				int filter = data[y * (stride + 1)];
+				Array.Copy(data, y * (stride + 1) + 1, cur, 0, stride);
+				for (int x = 0; x < stride; x++)
+				{
+					int a = x >= channels ? cur[x - channels] : 0, b = prev[x], c = x >= channels ? prev[x - channels] : 0;
+					int p = a + b - c, pa = Math.Abs(p - a), pb = Math.Abs(p - b), pc = Math.Abs(p - c);
+					int add = filter == 1 ? a : filter == 2 ? b : filter == 3 ? (a + b) / 2
+						: filter == 4 ? (pa <= pb && pa <= pc ? a : pb <= pc ? b : c) : 0;
+					cur[x] = (byte)(cur[x] + add);
+				}
+				int row = (h - 1 - y) * w * 4;
+				for (int x = 0; x < w; x++)
+				{
+					int o = row + x * 4, s = x * channels;
+					byte r, g, bl, al = 255;
+					if (type == 3)
+					{
+						int k = cur[s];
+						r = palette != null && k * 3 + 2 < palette.Length ? palette[k * 3] : (byte)0;
+						g = palette != null && k * 3 + 2 < palette.Length ? palette[k * 3 + 1] : (byte)0;
+						bl = palette != null && k * 3 + 2 < palette.Length ? palette[k * 3 + 2] : (byte)0;
+						if (alpha != null && k < alpha.Length)
+							al = alpha[k];
+					}
+					else if (channels <= 2)
+					{
+						r = g = bl = cur[s];
+						if (channels == 2)
+							al = cur[s + 1];
+					}
+					else
+					{
+						r = cur[s];
+						g = cur[s + 1];
+						bl = cur[s + 2];
+						if (channels == 4)
+							al = cur[s + 3];
+					}
+					pixels[o] = r;
+					pixels[o + 1] = g;
+					pixels[o + 2] = bl;
+					pixels[o + 3] = al;
+				}
+				byte[] t = prev;
+				prev = cur;
+				cur = t;
+			}
+		}
+
+		public static byte[] Encode(byte[] pixels, int w, int h, bool withAlpha)
+		{
+			int channels = withAlpha ? 4 : 3;
+			MemoryStream raw = new MemoryStream();
+			using (ZLibStream z = new ZLibStream(raw, CompressionLevel.Optimal, true))
+			{
+				byte[] line = new byte[1 + w * channels];
+				for (int y = h - 1; y >= 0; y--)
+				{
+					for (int x = 0; x < w; x++)
+						Array.Copy(pixels, (y * w + x) * 4, line, 1 + x * channels, channels);
+					z.Write(line, 0, line.Length);
+				}
+			}
+			MemoryStream png = new MemoryStream();
+			png.Write(Signature, 0, 8);
+			byte[] header = new byte[13];
+			WriteBE(header, 0, w);
+			WriteBE(header, 4, h);
+			header[8] = 8;
+			header[9] = (byte)(withAlpha ? 6 : 2);
+			Chunk(png, "IHDR", header);
+			Chunk(png, "IDAT", raw.ToArray());
+			Chunk(png, "IEND", new byte[0]);
+			return png.ToArray();
+		}
+
+		private static void WriteBE(byte[] d, int i, int v)
+		{
+			d[i] = (byte)(v >> 24);
+			d[i + 1] = (byte)(v >> 16);
+			d[i + 2] = (byte)(v >> 8);
+			d[i + 3] = (byte)v;
+		}
+
+		private static void Chunk(Stream s, string kind, byte[] data)
+		{
+			byte[] head = new byte[8];
+			WriteBE(head, 0, data.Length);
+			Encoding.ASCII.GetBytes(kind, 0, 4, head, 4);
+			s.Write(head, 0, 8);
+			s.Write(data, 0, data.Length);
+			uint crc = Crc(Crc(0xFFFFFFFFu, head, 4, 4), data, 0, data.Length) ^ 0xFFFFFFFFu;
+			byte[] tail = new byte[4];
+			WriteBE(tail, 0, (int)crc);
+			s.Write(tail, 0, 4);
+		}
+
+		private static uint Crc(uint crc, byte[] d, int start, int count)
+		{
+			if (crcTable == null)
+			{
+				uint[] t = new uint[256];
+				for (uint n = 0; n < 256; n++)
+				{
+					uint c = n;
+					for (int k = 0; k < 8; k++)
+						c = (c & 1) != 0 ? 0xEDB88320u ^ (c >> 1) : c >> 1;
+					t[n] = c;
+				}
+				crcTable = t;
+			}
+			for (int i = start; i < start + count; i++)
+				crc = crcTable[(crc ^ d[i]) & 0xFF] ^ (crc >> 8);
+			return crc;
+		}
+	}
+
+	// JPEG: only the size, from the first frame header.
+	internal static class Jpeg
+	{
+		public static bool ReadSize(byte[] d, out int w, out int h)
+		{
+			w = h = 0;
+			if (d == null || d.Length < 4 || d[0] != 0xFF || d[1] != 0xD8)
+				return false;
+			for (int i = 2; i + 9 < d.Length;)
+			{
+				if (d[i] != 0xFF)
+					return false;
+				int marker = d[i + 1], len = (d[i + 2] << 8) | d[i + 3];
+				if (marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC)
+				{
+					h = (d[i + 5] << 8) | d[i + 6];
+					w = (d[i + 7] << 8) | d[i + 8];
+					return w > 0 && h > 0;
+				}
+				i += 2 + len;
+			}
+			return false;
+		}
+	}
+}
+
+namespace UnityEngine.UI
+{
+	public class Image : MonoBehaviour
+	{
+		public Sprite sprite;
+		public Color color = Color.white;
+		public bool preserveAspect;
+	}
+}

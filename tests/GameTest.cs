@@ -34,6 +34,14 @@ public abstract class GameTest : IDisposable
 		try { Directory.Delete(EngineHost.PersistentDataPath, true); } catch (IOException) { }
 	}
 
+	/// <summary>The app closed and opened again: the world and the game's static state start afresh, the save
+	/// folder and the services' records stay.</summary>
+	protected static void Restart()
+	{
+		EngineHost.Reset();
+		ResetStatics(typeof(UIManager).Assembly, null);
+	}
+
 	/// <summary>An active object with the given components (Awake and OnEnable run at once).</summary>
 	protected static GameObject Make(string name, params Type[] components)
 	{

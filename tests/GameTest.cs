@@ -1,4 +1,7 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -24,8 +27,8 @@ public abstract class GameTest : IDisposable
 		EngineHost.BuildScene = null;
 		EngineHost.Language = SystemLanguage.English;
 		EngineHost.Reset();
-		ResetStatics(typeof(UIManager).Assembly, null);
-		ResetStatics(typeof(IAP).Assembly, "UnityEngine");
+		ResetStatics(typeof(UIManager).Assembly);
+		ResetStatics(typeof(IAP).Assembly);
 	}
 
 	public void Dispose()
@@ -39,7 +42,7 @@ public abstract class GameTest : IDisposable
 	protected static void Restart()
 	{
 		EngineHost.Reset();
-		ResetStatics(typeof(UIManager).Assembly, null);
+		ResetStatics(typeof(UIManager).Assembly);
 	}
 
 	/// <summary>An active object with the given components (Awake and OnEnable run at once).</summary>
@@ -63,15 +66,36 @@ public abstract class GameTest : IDisposable
 
 	protected static bool Logged(string part) { return EngineHost.Log.Exists(l => l.Contains(part)); }
 
-	// Static fields back to their start-up values: cleared, then the type's own initializer run again.
-	static void ResetStatics(Assembly assembly, string skipNamespace)
+	// Static fields back to their start-up values, taken once before any test ran. (.NET does not run a type
+	// initializer again: TypeInitializer.Invoke is a no-op.) A collection comes back empty and new; a read-only one
+	// is emptied in place, since the JIT may have folded its reference into compiled code.
+	static readonly Dictionary<FieldInfo, object> startup = Snapshot(typeof(UIManager).Assembly, null, Snapshot(typeof(IAP).Assembly, "UnityEngine", new Dictionary<FieldInfo, object>()));
+
+	static Dictionary<FieldInfo, object> Snapshot(Assembly assembly, string skipNamespace, Dictionary<FieldInfo, object> values)
 	{
 		foreach (Type t in assembly.GetTypes())
 		{
 			if (t.ContainsGenericParameters || (skipNamespace != null && t.Namespace != null && t.Namespace.StartsWith(skipNamespace))) continue;
+			RuntimeHelpers.RunClassConstructor(t.TypeHandle);
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-			if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+				if (!f.IsLiteral) values[f] = f.GetValue(null);
+		}
+		return values;
+	}
+
+	static void ResetStatics(Assembly assembly)
+	{
+		foreach (KeyValuePair<FieldInfo, object> entry in startup)
+		{
+			FieldInfo f = entry.Key;
+			object value = entry.Value;
+			if (f.DeclaringType.Assembly != assembly) continue;
+			bool collection = value is IEnumerable && !(value is string) && !(value is Array);
+			if (collection && !f.IsInitOnly) value = Activator.CreateInstance(value.GetType());
+			if (collection) value.GetType().GetMethod("Clear", Type.EmptyTypes).Invoke(f.IsInitOnly ? f.GetValue(null) : value, null);
+			else if (value != null && !(value is string) && !value.GetType().IsValueType && !(value is UnityEngine.Object))
+				value = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
+			if (!f.IsInitOnly) f.SetValue(null, value);
 		}
 	}
 

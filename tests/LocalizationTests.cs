@@ -9,4 +9,14 @@ public class LocalizationTests : GameTest
 		EngineHost.Language = SystemLanguage.Spanish;
 		Assert.Equal("Tienda", LocalizationManager.getInstance().GetText("store"));
 	}
+
+	[Theory]
+	[InlineData(SystemLanguage.Portuguese, "store", "Store")]
+	[InlineData(SystemLanguage.Spanish, "image_saved", "Imagen guardada, búscala en tu galería.")]
+	[InlineData(SystemLanguage.English, "no_such_text", "no_such_text")]
+	public void AnUnknownLanguageReadsEnglishQuotedCommasStayAndAMissingKeyShowsItself(SystemLanguage device, string key, string text)
+	{
+		EngineHost.Language = device;
+		Assert.Equal(text, LocalizationManager.getInstance().GetText(key));
+	}
 }

@@ -143,6 +143,8 @@ namespace UnityEngine
 			Screen.width = 1080;
 			Screen.height = 1920;
 			Input.multiTouchEnabled = true;
+			AudioListener.volume = 1f;
+			AudioListener.pause = false;
 			QuitRequested = false;
 			PlayerPrefs.Reload();
 		}

@@ -8,27 +8,7 @@ public static class Scene0
 {
 	public static void Build()
 	{
-		GameObject adjustPrefab = new GameObject("Adjust");
-		EngineHost.RegisterPrefab("Adjust", adjustPrefab);
-		AdjustManager adjust = adjustPrefab.AddComponent<AdjustManager>();
-		adjust.androidConfig = Resources.Load<AdjustEventsConfig>("AdjustEventsConfig");
-		adjust.purchaseEventsConfig = Resources.Load<AdjustPurchaseEventsConfig>("AdjustPurchaseEventsConfig");
-		adjust.device = Device.ANDROID;
-
-		GameObject gaPrefab = new GameObject("GameAnalytics");
-		EngineHost.RegisterPrefab("GameAnalytics", gaPrefab);
-		GAManager ga = gaPrefab.AddComponent<GAManager>();
-		ga.config = Resources.Load<GAConfig>("GAConfig");
-		ga.purchaseToolConfig = Resources.Load<GAPurchaseToolConfig>("GAPurchaseToolConfig");
-		ga.cartTypeConfig = Resources.Load<GACartTypeConfig>("GACartTypeConfig");
-
-		GameObject analytics = new GameObject("AnalyticsManager");
-		analytics.SetActive(false);
-		AnalyticsManager manager = analytics.AddComponent<AnalyticsManager>();
-		manager.adjustPrefab = adjustPrefab;
-		manager.gameAnalyticsPrefab = gaPrefab;
-		manager.gaSettings = Resources.Load<Settings>("GameAnalyticsSettings");
-		analytics.SetActive(true);
+		Analytics();
 
 		GameObject homeCollection = new GameObject("HomeCollectionManager");
 		homeCollection.SetActive(false);
@@ -47,6 +27,36 @@ public static class Scene0
 		splashScript.managerRoot = root.AddComponent<UIRootScene0>();
 		splash.SetActive(true);
 		root.SetActive(true);
+	}
+
+	/// <summary>The AnalyticsManager with its Adjust and GameAnalytics prefabs and their settings; a service not
+	/// activated is removed by the manager itself.</summary>
+	public static AnalyticsManager Analytics(bool adjust = true, bool ga = true)
+	{
+		GameObject adjustPrefab = new GameObject("Adjust");
+		EngineHost.RegisterPrefab("Adjust", adjustPrefab);
+		AdjustManager adjustManager = adjustPrefab.AddComponent<AdjustManager>();
+		adjustManager.androidConfig = Resources.Load<AdjustEventsConfig>("AdjustEventsConfig");
+		adjustManager.purchaseEventsConfig = Resources.Load<AdjustPurchaseEventsConfig>("AdjustPurchaseEventsConfig");
+		adjustManager.device = Device.ANDROID;
+
+		GameObject gaPrefab = new GameObject("GameAnalytics");
+		EngineHost.RegisterPrefab("GameAnalytics", gaPrefab);
+		GAManager gaManager = gaPrefab.AddComponent<GAManager>();
+		gaManager.config = Resources.Load<GAConfig>("GAConfig");
+		gaManager.purchaseToolConfig = Resources.Load<GAPurchaseToolConfig>("GAPurchaseToolConfig");
+		gaManager.cartTypeConfig = Resources.Load<GACartTypeConfig>("GACartTypeConfig");
+
+		GameObject go = new GameObject("AnalyticsManager");
+		go.SetActive(false);
+		AnalyticsManager analytics = go.AddComponent<AnalyticsManager>();
+		analytics.adjustPrefab = adjustPrefab;
+		analytics.gameAnalyticsPrefab = gaPrefab;
+		analytics.gaSettings = Resources.Load<Settings>("GameAnalyticsSettings");
+		analytics.activateAdjust = adjust;
+		analytics.activateGA = ga;
+		go.SetActive(true);
+		return analytics;
 	}
 
 	/// <summary>The splash animation's end event, sent once its state has played out.</summary>

@@ -14,10 +14,6 @@ public class Texture2DLoaderManager : SingletonGameObjectCYNORIX<Texture2DLoader
 	private Dictionary<string, Texture2D> _textures = new Dictionary<string, Texture2D>();
 	private Dictionary<string, string> _versions = new Dictionary<string, string>();
 
-	public override void Initialize()
-	{
-	}
-
 	public void GetTexture(string url, string version, TextureLoaded callback)
 	{
 		Texture2D texture;

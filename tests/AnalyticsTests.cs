@@ -14,7 +14,7 @@ public class AnalyticsTests : ServiceTest
 	public void J13_APurchaseReachesAdjustWithItsTierAndGameAnalyticsWithItsItemAndCart()
 	{
 		PersistenceManager.SaveInt("AB_TYPE", (int)ABType.B);
-		AnalyticsManager analytics = Analytics();
+		AnalyticsManager analytics = Scene0.Analytics();
 		EngineHost.Frame();
 		Assert.Equal("apptoken0001", Adjust.StartedConfig.appToken);
 		Assert.Equal("1.0_B", GameAnalytics.Build);
@@ -32,7 +32,7 @@ public class AnalyticsTests : ServiceTest
 	[InlineData(true, false)]
 	public void ADisabledServiceReceivesNothing(bool adjust, bool ga)
 	{
-		AnalyticsManager analytics = Analytics(adjust, ga);
+		AnalyticsManager analytics = Scene0.Analytics(adjust, ga);
 		EngineHost.Frame();   // its first frame: started, and the disabled service's object is gone
 		int gaBefore = GameAnalytics.DesignEvents.Count;
 		analytics.TrackPurchaseOk(Penny);
@@ -48,7 +48,7 @@ public class AnalyticsTests : ServiceTest
 	[InlineData("com.example.unlisted", null, "com.example.unlisted")]
 	public void APurchaseTakesItsTierAndItemFromTheConfigs(string purchase, string token, string item)
 	{
-		AnalyticsManager analytics = Analytics();
+		AnalyticsManager analytics = Scene0.Analytics();
 		EngineHost.Frame();
 		analytics.TrackPurchaseOk(purchase);
 		Assert.Equal(token == null ? new string[0] : new[] { token }, Adjust.TrackedEvents);
@@ -62,7 +62,7 @@ public class AnalyticsTests : ServiceTest
 	[Fact]
 	public void ALevelStartEndsThePreviousZoneWithItsDuration()
 	{
-		Analytics();
+		Scene0.Analytics();
 		Visit(1);
 		Run(5);
 		UIManager.selectedMom = "Pelirroja";
@@ -128,33 +128,6 @@ public abstract class ServiceTest : GameTest
 	protected static string NoServer { get { return EngineHost.PersistentDataPath; } }
 
 	protected ServiceTest() { EngineHost.WwwBase = ServerFolder; }
-
-	/// <summary>The AnalyticsManager as the first scene holds it, with its Adjust and GameAnalytics prefabs.</summary>
-	protected static AnalyticsManager Analytics(bool adjust = true, bool ga = true)
-	{
-		GameObject adjustPrefab = new GameObject("AdjustManager");
-		EngineHost.RegisterPrefab("AdjustManager", adjustPrefab);
-		AdjustManager adjustManager = adjustPrefab.AddComponent<AdjustManager>();
-		adjustManager.androidConfig = Resources.Load<AdjustEventsConfig>("AdjustEventsConfig");
-		adjustManager.purchaseEventsConfig = Resources.Load<AdjustPurchaseEventsConfig>("AdjustPurchaseEventsConfig");
-		GameObject gaPrefab = new GameObject("GameAnalytics");
-		EngineHost.RegisterPrefab("GameAnalytics", gaPrefab);
-		GAManager gaManager = gaPrefab.AddComponent<GAManager>();
-		gaManager.config = Resources.Load<GAConfig>("GAConfig");
-		gaManager.purchaseToolConfig = Resources.Load<GAPurchaseToolConfig>("GAPurchaseToolConfig");
-		gaManager.cartTypeConfig = Resources.Load<GACartTypeConfig>("GACartTypeConfig");
-
-		GameObject go = new GameObject("AnalyticsManager");
-		go.SetActive(false);
-		AnalyticsManager analytics = go.AddComponent<AnalyticsManager>();
-		analytics.adjustPrefab = adjustPrefab;
-		analytics.gameAnalyticsPrefab = gaPrefab;
-		analytics.gaSettings = Resources.Load<Settings>("GameAnalyticsSettings");
-		analytics.activateAdjust = adjust;
-		analytics.activateGA = ga;
-		go.SetActive(true);
-		return analytics;
-	}
 
 	/// <summary>The payments as the first scene reads them (its Splash plays once they are read).</summary>
 	protected static void LoadPayments()

@@ -39,7 +39,7 @@ public class PurchaseTests : ServiceTest
 	/// <summary>Scene 5 with three locked garments; its wardrobe lists as the scene sets them.</summary>
 	static void DressUp()
 	{
-		Analytics();
+		Scene0.Analytics();
 		LoadPayments();
 		StorePrefabs();
 		EngineHost.BuildScene = level =>
@@ -184,7 +184,7 @@ public class PurchaseTests : ServiceTest
 	[Fact]
 	public void ALevelStartRestoresTheStoreInventory()
 	{
-		Analytics();
+		Scene0.Analytics();
 		IAP.StandIn.Own(Rosa);
 		Visit(3);
 		Run(1);
@@ -195,7 +195,7 @@ public class PurchaseTests : ServiceTest
 	[Fact]
 	public void ThePromotionImageOffersItsPurchaseAndHidesOnceBought()
 	{
-		Analytics();
+		Scene0.Analytics();
 		StorePrefabs();
 		Make("UI Root", typeof(UIRoot), typeof(UIManager));
 		GameObject fill = Make("fill");

@@ -21,8 +21,6 @@ namespace com.adjust.sdk
 	{
 		public string appToken;
 		public AdjustEnvironment environment;
-		public AdjustLogLevel logLevel;
-		public bool eventBufferingEnabled;
 
 		public AdjustConfig(string appToken, AdjustEnvironment environment)
 		{
@@ -32,12 +30,10 @@ namespace com.adjust.sdk
 
 		public void setLogLevel(AdjustLogLevel logLevel)
 		{
-			this.logLevel = logLevel;
 		}
 
 		public void setEventBufferingEnabled(bool eventBufferingEnabled)
 		{
-			this.eventBufferingEnabled = eventBufferingEnabled;
 		}
 	}
 

@@ -14,24 +14,18 @@ public static class GAdsLibManager
 		Bottom
 	}
 
-	public static string AdsConfigUrl;
 	public static bool BannerShown;
-	public static AdPosition BannerPosition;
-	public static AdSize BannerSize;
 	public static bool InterstitialCached;
 	public static int InterstitialsShown;
 
 	public static void LoadAdsConfig(string url)
 	{
-		AdsConfigUrl = url;
 		Debug.Log("[GAdsLib stand-in] LoadAdsConfig " + url);
 	}
 
 	public static void StartServingAds(AdPosition position, AdSize size, bool flag)
 	{
 		BannerShown = true;
-		BannerPosition = position;
-		BannerSize = size;
 		Debug.Log("[GAdsLib stand-in] StartServingAds " + position + " " + size + " " + flag);
 	}
 

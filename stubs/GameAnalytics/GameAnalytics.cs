@@ -12,14 +12,12 @@ namespace GameAnalyticsSDK
 
 	public static class GameAnalytics
 	{
-		public static bool Initialized;
 		public static string Build;
 		public static readonly List<(string eventName, float? value)> DesignEvents = new List<(string eventName, float? value)>();
 
 		/// <summary>Starts with the settings' first build version (null settings: no build).</summary>
 		public static void Initialize(Settings settings)
 		{
-			Initialized = true;
 			Build = (settings != null && settings.Build != null && settings.Build.Length > 0) ? settings.Build[0] : null;
 			Debug.Log("[GameAnalytics stand-in] Initialize, build " + Build);
 		}

@@ -22,5 +22,4 @@ public class GooglePurchase
 
 public class GoogleSkuInfo
 {
-	public string productId;
 }

@@ -28,7 +28,7 @@ public static class IAP
 			foreach(string id in StandIn.owned)
 			{
 				purchases.Add(new GooglePurchase { productId = id });
-				skus.Add(new GoogleSkuInfo { productId = id });
+				skus.Add(new GoogleSkuInfo());
 			}
 			Debug.Log("[IAP stand-in] inventory: " + purchases.Count + " owned");
 			GoogleIABManager.answerQueryInventory(purchases, skus);
@@ -72,7 +72,6 @@ public static class IAP
 
 	public static void restoreCompletedTransactions(Action<string> completionHandler)
 	{
-		StandIn.RestoresAsked++;
 		Debug.Log("[IAP stand-in] restore asked");
 		IAPStandInAnswers.Later(delegate {
 			// One answer per owned product; none when nothing is owned.
@@ -91,7 +90,6 @@ public static class IAP
 		public static readonly List<string> Inits = new List<string>();
 		public static readonly List<string[]> ProductRequests = new List<string[]>();
 		public static readonly List<string> PurchasesAsked = new List<string>();
-		public static int RestoresAsked;
 
 		internal static readonly List<string> owned = new List<string>();
 		internal static bool nextPurchaseAllowed;
@@ -109,23 +107,6 @@ public static class IAP
 		public static void AllowNextPurchase()
 		{
 			nextPurchaseAllowed = true;
-		}
-
-		public static bool IsOwned(string productId)
-		{
-			return owned.Contains(productId);
-		}
-
-		/// <summary>Back to unpaid: nothing owned, nothing allowed, nothing recorded or pending.</summary>
-		public static void Reset()
-		{
-			owned.Clear();
-			nextPurchaseAllowed = false;
-			Inits.Clear();
-			ProductRequests.Clear();
-			PurchasesAsked.Clear();
-			RestoresAsked = 0;
-			IAPStandInAnswers.Clear();
 		}
 	}
 }
@@ -148,14 +129,6 @@ internal class IAPStandInAnswers : MonoBehaviour
 			current = go.AddComponent<IAPStandInAnswers>();
 		}
 		current.pending.Add(new KeyValuePair<int, Action>(current.framesEnded, answer));
-	}
-
-	internal static void Clear()
-	{
-		if(current != null)
-		{
-			current.pending.Clear();
-		}
 	}
 
 	void Update()

@@ -84,22 +84,12 @@ namespace UnityEngine
 			return (T)Answer(methodName, args);
 		}
 
-		public void CallStatic(string methodName, params object[] args)
-		{
-			Answer(methodName, args);
-		}
-
 		public T CallStatic<T>(string methodName, params object[] args)
 		{
 			return (T)Answer(methodName, args);
 		}
 
 		public T GetStatic<T>(string fieldName)
-		{
-			return (T)Answer(fieldName, new object[0]);
-		}
-
-		public T Get<T>(string fieldName)
 		{
 			return (T)Answer(fieldName, new object[0]);
 		}

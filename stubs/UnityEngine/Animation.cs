@@ -6,12 +6,10 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
+	public enum WrapMode { Once = 1, Loop = 2, Default = 0 }
 
 	public class AnimationClip : Object
 	{
-		public AnimationClip() { length = 1f; }
-
 		// The stand-in's own constructor (the engine builds clips from assets): a clip of a known length.
 		public AnimationClip(string name, float length)
 		{
@@ -20,8 +18,6 @@ namespace UnityEngine
 		}
 
 		public float length { get; private set; }
-		public bool legacy = true;
-		public float frameRate = 30f;
 		public WrapMode wrapMode = WrapMode.Default;
 	}
 
@@ -102,8 +98,6 @@ namespace UnityEngine
 	public sealed class Animation : Behaviour, IEnumerable
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true;
-		public WrapMode wrapMode = WrapMode.Default;
 		private List<AnimationState> states = new List<AnimationState>();
 		internal bool ticking;
 
@@ -153,14 +147,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int GetClipCount() { return states.Count; }
-
-		public AnimationClip GetClip(string name)
-		{
-			AnimationState s = Find(name);
-			return s != null ? s.clip : null;
-		}
-
 		public void AddClip(AnimationClip clip, string newName)
 		{
 			RemoveClip(newName);
@@ -207,16 +193,6 @@ namespace UnityEngine
 		public void Stop()
 		{
 			foreach (AnimationState s in states)
-			{
-				s.enabled = false;
-				s.time = 0f;
-			}
-		}
-
-		public void Stop(string name)
-		{
-			AnimationState s = Find(name);
-			if (s != null)
 			{
 				s.enabled = false;
 				s.time = 0f;

@@ -22,24 +22,15 @@ namespace UnityEngine
 		}
 
 		public float normalizedTime { get { return mNormalizedTime; } }
-		public float length { get { return 1f; } }
-		public bool loop { get { return false; } }
-	}
-
-	public class RuntimeAnimatorController : Object
-	{
 	}
 
 	public class Animator : Behaviour
 	{
-		public RuntimeAnimatorController runtimeAnimatorController;
 		private Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		private Dictionary<string, int> ints = new Dictionary<string, int>();
-		private Dictionary<string, float> floats = new Dictionary<string, float>();
 		private string state = "";
 		private float stateTime;
 		private float clock;
-		private float mSpeed = 1f;
 		private bool ticking;
 
 		private void Awake()
@@ -47,14 +38,13 @@ namespace UnityEngine
 			// A clone would share its original's tables: it gets tables of its own.
 			bools = new Dictionary<string, bool>(bools);
 			ints = new Dictionary<string, int>(ints);
-			floats = new Dictionary<string, float>(floats);
 		}
 
 		private void Advance()
 		{
 			float now = Time.time;
 			if (ticking)
-				stateTime += (now - clock) * mSpeed;
+				stateTime += now - clock;
 			clock = now;
 		}
 
@@ -73,23 +63,11 @@ namespace UnityEngine
 			stateTime = 0f;
 			bools.Clear();
 			ints.Clear();
-			floats.Clear();
-		}
-
-		public float speed
-		{
-			get { return mSpeed; }
-			set { Advance(); mSpeed = value; }
 		}
 
 		public void Play(string stateName)
 		{
 			Play(stateName, -1, 0f);
-		}
-
-		public void Play(string stateName, int layer)
-		{
-			Play(stateName, layer, 0f);
 		}
 
 		public void Play(string stateName, int layer, float normalizedTime)
@@ -121,17 +99,7 @@ namespace UnityEngine
 			return ints.TryGetValue(name, out v) ? v : 0;
 		}
 
-		public void SetFloat(string name, float value) { floats[name] = value; }
-
-		public float GetFloat(string name)
-		{
-			float v;
-			return floats.TryGetValue(name, out v) ? v : 0f;
-		}
-
 		// A trigger is a bool that a transition would consume; with no graph it stays set until reset.
 		public void SetTrigger(string name) { bools[name] = true; }
-
-		public void ResetTrigger(string name) { bools[name] = false; }
 	}
 }

@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): sound clips, sources and the listener. No sound is
 // made: a source keeps what it plays and for how long (a clip's length from when it started).
-using System;
-
 namespace UnityEngine
 {
 	public class AudioClip : Object
@@ -9,7 +7,6 @@ namespace UnityEngine
 		internal AudioClip() { }
 
 		public int samples { get; private set; }
-		public int channels { get; private set; }
 		public int frequency { get; private set; }
 		public float length { get { return frequency > 0 ? (float)samples / frequency : 0f; } }
 
@@ -18,7 +15,6 @@ namespace UnityEngine
 			AudioClip c = new AudioClip();
 			c.name = name;
 			c.samples = lengthSamples;
-			c.channels = channels;
 			c.frequency = frequency;
 			return c;
 		}
@@ -29,13 +25,11 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f;
 		public float pitch = 1f;
-		public bool mute;
 		public bool loop;
 		public bool playOnAwake = true;
 		private bool playing;
 		private float startedAt;
 		private float startOffset;
-		private float oneShotsEnd = float.NegativeInfinity;
 
 		private static float Now { get { return Time.unscaledTime; } }
 
@@ -61,7 +55,7 @@ namespace UnityEngine
 					playing = false;
 					startOffset = 0f;
 				}
-				return playing || Now < oneShotsEnd;
+				return playing;
 			}
 		}
 
@@ -92,28 +86,15 @@ namespace UnityEngine
 			startedAt = Now;
 		}
 
-		public void PlayOneShot(AudioClip clip)
-		{
-			PlayOneShot(clip, 1f);
-		}
-
-		public void PlayOneShot(AudioClip clip, float volumeScale)
-		{
-			if (clip != null && pitch > 0f)
-				oneShotsEnd = Math.Max(oneShotsEnd, Now + clip.length / pitch);
-		}
-
 		public void Stop()
 		{
 			playing = false;
 			startOffset = 0f;
-			oneShotsEnd = float.NegativeInfinity;
 		}
 	}
 
 	public class AudioListener : Behaviour
 	{
 		public static float volume = 1f;
-		public static bool pause;
 	}
 }

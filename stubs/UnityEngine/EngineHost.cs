@@ -74,7 +74,6 @@ namespace UnityEngine
 			inFrame = true;
 			endOfFrame = false;
 			Time.frameCount++;
-			Time.unscaledDeltaTime = deltaTime;
 			Time.deltaTime = deltaTime * Time.timeScale;
 			time += Time.deltaTime;
 			unscaledTime += deltaTime;
@@ -138,13 +137,12 @@ namespace UnityEngine
 			Application.level = 0;
 			time = unscaledTime = 0;
 			Time.frameCount = 0;
-			Time.deltaTime = Time.unscaledDeltaTime = 0;
+			Time.deltaTime = 0;
 			Time.timeScale = 1;
 			Screen.width = 1080;
 			Screen.height = 1920;
 			Input.multiTouchEnabled = true;
 			AudioListener.volume = 1f;
-			AudioListener.pause = false;
 			QuitRequested = false;
 			PlayerPrefs.Reload();
 		}

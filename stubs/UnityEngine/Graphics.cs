@@ -8,10 +8,10 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-	public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, Default = 7 }
+	public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum RenderTextureFormat { ARGB32 = 0 }
 	public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
-	public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
+	public enum FilterMode { Bilinear = 1, Trilinear = 2 }
 
 	public class Texture : Object
 	{
@@ -19,7 +19,6 @@ namespace UnityEngine
 		public virtual int height { get; set; }
 		public TextureWrapMode wrapMode = TextureWrapMode.Repeat;
 		public FilterMode filterMode = FilterMode.Bilinear;
-		public int anisoLevel = 1;
 	}
 
 	public class Texture2D : Texture
@@ -95,15 +94,6 @@ namespace UnityEngine
 			return (byte)Math.Round(Math.Clamp(v, 0f, 1f) * 255f);
 		}
 
-		public Color[] GetPixels()
-		{
-			Color[] result = new Color[width * height];
-			for (int y = 0; y < height; y++)
-				for (int x = 0; x < width; x++)
-					result[y * width + x] = GetPixel(x, y);
-			return result;
-		}
-
 		// Copies from the active render texture, which holds no picture: the area becomes opaque black.
 		public void ReadPixels(Rect source, int destX, int destY)
 		{
@@ -112,16 +102,7 @@ namespace UnityEngine
 					SetPixel(destX + x, destY + y, Color.black);
 		}
 
-		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
-		{
-			ReadPixels(source, destX, destY);
-		}
-
 		public void Apply() { }
-
-		public void Apply(bool updateMipmaps) { }
-
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
 
 		public bool Resize(int width, int height)
 		{
@@ -158,22 +139,13 @@ namespace UnityEngine
 
 	public class RenderTexture : Texture
 	{
-		public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default) { }
-
 		public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
 		{
 			this.width = width;
 			this.height = height;
-			this.depth = depth;
-			this.format = format;
 		}
 
 		public static RenderTexture active;
-		public int depth;
-		public RenderTextureFormat format;
-
-		public bool Create() { return true; }
-		public void Release() { }
 	}
 
 	public class Sprite : Object
@@ -182,35 +154,23 @@ namespace UnityEngine
 
 		public Texture2D texture { get; private set; }
 		public Rect rect { get; private set; }
-		public Vector2 pivot { get; private set; }
-		public float pixelsPerUnit { get; private set; }
-		public Rect textureRect { get { return rect; } }
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
 			return Create(texture, rect, pivot, 100f);
 		}
 
-		// pivot is given as a fraction of the rect and kept in pixels, as the engine does.
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
 		{
 			Sprite s = new Sprite();
 			s.texture = texture;
 			s.rect = rect;
-			s.pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
-			s.pixelsPerUnit = pixelsPerUnit;
 			return s;
 		}
 	}
 
 	public class Shader : Object
 	{
-		public static Shader Find(string name)
-		{
-			Shader s = new Shader();
-			s.name = name;
-			return s;
-		}
 	}
 
 	public class Material : Object
@@ -235,10 +195,7 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		private Material mMaterial;
-		public bool enabled = true;
 		public Material sharedMaterial;
-		public int sortingOrder;
-		public string sortingLayerName = "Default";
 
 		// The object's own copy of its shared material, made on first use.
 		public Material material
@@ -459,7 +416,5 @@ namespace UnityEngine.UI
 	public class Image : MonoBehaviour
 	{
 		public Sprite sprite;
-		public Color color = Color.white;
-		public bool preserveAspect;
 	}
 }

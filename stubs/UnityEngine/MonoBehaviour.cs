@@ -29,7 +29,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		public void StopCoroutine(IEnumerator routine) { StopWhere(c => c.root == routine); }
 		public void StopCoroutine(Coroutine routine) { StopWhere(c => c == routine); }
 		public void StopCoroutine(string methodName) { StopWhere(c => c.methodName == methodName); }
 		public void StopAllCoroutines() { StopWhere(c => true); }
@@ -42,10 +41,7 @@ namespace UnityEngine
 		{
 			EngineHost.invokes.Add(new EngineHost.Invocation { owner = this, method = methodName, due = EngineHost.time + time });
 		}
-		public void CancelInvoke() { EngineHost.invokes.RemoveAll(i => i.owner == this); }
 		public void CancelInvoke(string methodName) { EngineHost.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-		public bool IsInvoking() { return EngineHost.invokes.Exists(i => i.owner == this); }
-		public bool IsInvoking(string methodName) { return EngineHost.invokes.Exists(i => i.owner == this && i.method == methodName); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}

@@ -12,14 +12,8 @@ namespace UnityEngine
 		public float orthographicSize = 5f;
 		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
-		public float depth;
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 		public RenderTexture targetTexture;
-		public Color backgroundColor = Color.black;
-
-		// The stand-in's own record: how many times Render was asked for.
-		public int renderCount { get; private set; }
 
 		public static Camera main
 		{
@@ -54,7 +48,6 @@ namespace UnityEngine
 
 		public void Render()
 		{
-			renderCount++;
 		}
 
 		// The point on the view's plane at depth z, in the camera's own axes.
@@ -70,15 +63,6 @@ namespace UnityEngine
 		public Vector3 ScreenToWorldPoint(Vector3 position)
 		{
 			return transform.position + transform.rotation * ScreenToLocal(position);
-		}
-
-		public Vector3 WorldToScreenPoint(Vector3 position)
-		{
-			Vector3 l = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-			float halfH = orthographic ? orthographicSize : l.z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-			Rect r = pixelRect;
-			float nx = l.x / (halfH * aspect), ny = l.y / halfH;
-			return new Vector3(r.x + (nx + 1f) * 0.5f * r.width, r.y + (ny + 1f) * 0.5f * r.height, l.z);
 		}
 
 		public Ray ScreenPointToRay(Vector3 position)
@@ -117,22 +101,12 @@ namespace UnityEngine
 	{
 		public Collider collider { get; internal set; }
 		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
 		public float distance { get; set; }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.GetComponent<Rigidbody>() : null; } }
 	}
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = -5;
-
-		public static bool Raycast(Ray ray)
-		{
-			RaycastHit hit;
-			return Raycast(ray, out hit, float.PositiveInfinity);
-		}
-
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
 		{
 			return Raycast(ray, out hitInfo, float.PositiveInfinity);
@@ -143,22 +117,6 @@ namespace UnityEngine
 			RaycastHit[] hits = RaycastAll(ray, maxDistance);
 			hitInfo = hits.Length > 0 ? hits[0] : new RaycastHit();
 			return hits.Length > 0;
-		}
-
-		// Layers are not kept: the mask is accepted and every collider counts.
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
-		{
-			return Raycast(ray, out hitInfo, maxDistance);
-		}
-
-		public static RaycastHit[] RaycastAll(Ray ray)
-		{
-			return RaycastAll(ray, float.PositiveInfinity);
-		}
-
-		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
-		{
-			return RaycastAll(ray, maxDistance);
 		}
 
 		// Every enabled box on an active object that the ray enters, nearest first.
@@ -174,7 +132,6 @@ namespace UnityEngine
 					h.collider = box;
 					h.distance = d;
 					h.point = ray.GetPoint(d);
-					h.normal = -ray.direction;
 					hits.Add(h);
 				}
 			}
@@ -186,9 +143,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
-
-		public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
 	}
 
 	public class BoxCollider : Collider
@@ -231,9 +185,6 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public bool isKinematic;
-		public bool useGravity = true;
-		public float mass = 1f;
-		public Vector3 velocity;
 	}
 
 	public class Collision
@@ -247,7 +198,5 @@ namespace UnityEngine
 		public Collider collider { get; private set; }
 		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.GetComponent<Rigidbody>() : null; } }
-		public Vector3 relativeVelocity { get { return Vector3.zero; } }
 	}
 }

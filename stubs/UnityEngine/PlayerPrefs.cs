@@ -35,12 +35,9 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) { return Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key); }
 		public static int GetInt(string key, int defaultValue = 0) { int v; return Data.ints.TryGetValue(key, out v) ? v : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0) { float v; return Data.floats.TryGetValue(key, out v) ? v : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { string v; return Data.strings.TryGetValue(key, out v) ? v : defaultValue; }
 		public static void SetInt(string key, int value) { DeleteKey(key, false); Data.ints[key] = value; Save(); }
-		public static void SetFloat(string key, float value) { DeleteKey(key, false); Data.floats[key] = value; Save(); }
 		public static void SetString(string key, string value) { DeleteKey(key, false); Data.strings[key] = value; Save(); }
-		public static void DeleteKey(string key) { DeleteKey(key, true); }
 		static void DeleteKey(string key, bool save)
 		{
 			Data.ints.Remove(key);
@@ -48,7 +45,6 @@ namespace UnityEngine
 			Data.strings.Remove(key);
 			if (save) Save();
 		}
-		public static void DeleteAll() { store = new Store(); Save(); }
 		public static void Save()
 		{
 			Directory.CreateDirectory(EngineHost.PersistentDataPath);

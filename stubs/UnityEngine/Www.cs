@@ -22,7 +22,6 @@ namespace UnityEngine
 
 		public WWW(string url)
 		{
-			this.url = url;
 			string remote = url;
 			int scheme = url.IndexOf("://", StringComparison.Ordinal);
 			string baseAddress = EngineHost.WwwBase;
@@ -82,9 +81,7 @@ namespace UnityEngine
 			done = true;
 		}
 
-		public string url { get; private set; }
 		public bool isDone { get { return done; } }
-		public float progress { get { return done ? 1f : 0f; } }
 		public override bool keepWaiting { get { return !done; } }
 		public string error { get { return done ? mError : null; } }
 		public byte[] bytes { get { return done && data != null ? data : new byte[0]; } }
@@ -124,15 +121,11 @@ namespace UnityEngine
 	{
 		public Ping(string address)
 		{
-			ip = address;
 			isDone = EngineHost.WwwBase != null;
 			time = isDone ? 1 : -1;
 		}
 
-		public string ip { get; private set; }
 		public bool isDone { get; private set; }
 		public int time { get; private set; }
-
-		public void DestroyPing() { }
 	}
 }

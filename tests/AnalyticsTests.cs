@@ -124,8 +124,6 @@ public class AnalyticsTests : ServiceTest
 public abstract class ServiceTest : GameTest
 {
 	protected const string AllApp = "com.elvetec.mynewbaby.allappwithoutads";
-	/// <summary>A server that answers nothing: every request fails (a phone offline, without the network).</summary>
-	protected static string NoServer { get { return EngineHost.PersistentDataPath; } }
 
 	protected ServiceTest() { EngineHost.WwwBase = ServerFolder; }
 

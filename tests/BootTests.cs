@@ -1,5 +1,3 @@
-using System.Diagnostics;
-using System.Threading;
 using com.adjust.sdk;
 using GameAnalyticsSDK;
 using UnityEngine;
@@ -7,17 +5,14 @@ using Xunit;
 
 public class BootTests : GameTest
 {
-	// Scene 0 as the start builds it, run until the splash has handed over to the home level and the payments
-	// are read (offline, the network's refusal comes in real time, after many quick frames).
+	// Scene 0 as the start builds it, run until the splash has handed over to the home level and the payments are read.
 	static void BootToHome()
 	{
 		Scene0.Build();
-		Stopwatch clock = Stopwatch.StartNew();
-		while ((Application.loadedLevel != 1 || Payments == null || Payments.paymentsParsed == null) && clock.ElapsedMilliseconds < 20000)
+		for (int i = 0; i < 600 && (Application.loadedLevel != 1 || Payments == null || Payments.paymentsParsed == null); i++)
 		{
 			EngineHost.Frame();
 			Scene0.EndSplashWhenPlayed();
-			Thread.Sleep(1);
 		}
 	}
 
@@ -51,7 +46,7 @@ public class BootTests : GameTest
 		BootToHome();
 		Assert.True(Payments.paymentsParsed.ContainsKey("BtnShop3"));
 
-		EngineHost.WwwBase = null;
+		EngineHost.WwwBase = NoServer;
 		Restart();
 		BootToHome();
 		Assert.True(Logged("Fail Whale!"));

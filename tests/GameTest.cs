@@ -10,19 +10,21 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test starts as a fresh install on a fresh engine: no objects, time 0, an empty save folder, no server,
+/// Each test starts as a fresh install on a fresh engine: no objects, time 0, an empty save folder, offline,
 /// the game's and the stand-ins' static state as at start-up, an unpaid store.
 /// </summary>
 public abstract class GameTest : IDisposable
 {
 	public static readonly string Root = FindRoot();
 	public static readonly string ServerFolder = Path.Combine(Root, "stubs", "www");
+	/// <summary>A server that answers nothing: every request fails at once, as on a phone offline.</summary>
+	protected static string NoServer { get { return Path.Combine(EngineHost.PersistentDataPath, "no server"); } }
 
 	protected GameTest()
 	{
 		EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(EngineHost.PersistentDataPath);
-		EngineHost.WwwBase = null;
+		EngineHost.WwwBase = NoServer;
 		EngineHost.InstalledApps.Clear();
 		EngineHost.BuildScene = null;
 		EngineHost.Language = SystemLanguage.English;

@@ -56,7 +56,7 @@ public class HomeCollectionTests : GameTest
 		Assert.True(File.Exists(Path.Combine(EngineHost.PersistentDataPath, "homeCollectionConfig.json")));
 
 		Restart();
-		EngineHost.WwwBase = null;
+		EngineHost.WwwBase = NoServer;
 		m = Manager();
 		Run(11f);
 		Assert.Equal("app1,app2", Schemes(m.GetFinalButtons()));

@@ -160,6 +160,7 @@ public class AnalyticsManager : MonoBehaviour
 		if(gameAnalyticsManager != null)
 		{
 			gameAnalyticsManager.SendStartApp();
+			startAppTracked = true;
 		}
 	}
 	

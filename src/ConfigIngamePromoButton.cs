@@ -55,6 +55,7 @@ public class ConfigIngamePromoButton : MonoBehaviour {
 
     public void LoadIngamePromoButton () {
         _ingamePromoButton  = SingletonGameObjectCYNORIX <HomeCollectionManager>.Instance.GetIngamePromoButton ();
+        SetButtonPosition (_ingamePromoButton.position);
         popup.LoadPopUp ();
         if (SingletonGameObjectCYNORIX <HomeCollectionManager>.Instance.ShouldRefreshIngamePromoTextures ()) {
             SingletonGameObjectCYNORIX<Texture2DLoaderManager>.Instance.GetTexture (

@@ -146,11 +146,13 @@ public class ManagerPayment : SingletonGameObject<ManagerPayment> {
 		IAP.init(key);
 		print ("SE HACE EL INIT EN LOS PAGOS DE ANDROID EN MANAGERPAYMENTS");
 
+		GoogleIABManager.queryInventorySucceededEvent -= restoreAndroid;
 		GoogleIABManager.queryInventorySucceededEvent += restoreAndroid;
 		print ("SE SUBSCRIBE AL EVENTO");
 
 		yield return new WaitForSeconds (4.0F);
-		GameObject.Find("Splash").GetComponent<Animator>().Play("AnimateSplash");
+		if (GameObject.Find("Splash") != null)
+			GameObject.Find("Splash").GetComponent<Animator>().Play("AnimateSplash");
 
 		
 		IAP.requestProductData (SingletonGameObject<ManagerPayment>.Instance.bundlesID.ToArray (), SingletonGameObject<ManagerPayment>.Instance.bundlesID.ToArray (), productList => {

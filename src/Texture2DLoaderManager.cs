@@ -5,7 +5,8 @@ using com.CYNORIX.GameManagerFramework.Base;
 
 /// <summary>
 /// Loads images from the web into textures and keeps each one by url and images version: the same
-/// url at the same version is answered from memory, a new version loads afresh.
+/// url at the same version is answered from memory, a new version loads afresh. A url asked for again while it
+/// loads starts no new download: each distinct callback waiting for it is answered once when it ends.
 /// </summary>
 public class Texture2DLoaderManager : SingletonGameObjectCYNORIX<Texture2DLoaderManager>
 {
@@ -13,6 +14,7 @@ public class Texture2DLoaderManager : SingletonGameObjectCYNORIX<Texture2DLoader
 
 	private Dictionary<string, Texture2D> _textures = new Dictionary<string, Texture2D>();
 	private Dictionary<string, string> _versions = new Dictionary<string, string>();
+	private Dictionary<string, List<TextureLoaded>> _waiting = new Dictionary<string, List<TextureLoaded>>();
 
 	public void GetTexture(string url, string version, TextureLoaded callback)
 	{
@@ -23,10 +25,20 @@ public class Texture2DLoaderManager : SingletonGameObjectCYNORIX<Texture2DLoader
 			callback(false, texture);
 			return;
 		}
-		StartCoroutine(LoadTexture(url, version, callback));
+		List<TextureLoaded> waiting;
+		if(_waiting.TryGetValue(url, out waiting))
+		{
+			if(!waiting.Contains(callback))
+			{
+				waiting.Add(callback);
+			}
+			return;
+		}
+		_waiting[url] = new List<TextureLoaded> { callback };
+		StartCoroutine(LoadTexture(url, version));
 	}
 
-	private IEnumerator LoadTexture(string url, string version, TextureLoaded callback)
+	private IEnumerator LoadTexture(string url, string version)
 	{
 		WWW www = new WWW(url);
 		yield return www;
@@ -48,11 +60,16 @@ public class Texture2DLoaderManager : SingletonGameObjectCYNORIX<Texture2DLoader
 			_versions[url] = version;
 		}
 
-		// The asker may have gone with its level while the image was loading.
-		if(callback.Target is Object && (Object)callback.Target == null)
+		List<TextureLoaded> waiting = _waiting[url];
+		_waiting.Remove(url);
+		foreach(TextureLoaded callback in waiting)
 		{
-			yield break;
+			// The asker may have gone with its level while the image was loading.
+			if(callback.Target is Object && (Object)callback.Target == null)
+			{
+				continue;
+			}
+			callback(texture == null, texture);
 		}
-		callback(texture == null, texture);
 	}
 }

@@ -143,7 +143,7 @@ public abstract class ServiceTest : GameTest
 			GameObject root = new GameObject("UI Root");
 			root.SetActive(false);
 			root.AddComponent<UIRoot>();
-			root.AddComponent<AnalyticsTimerItem>();
+			root.AddComponent<AnalyticsTimerItem>().timeLimits = new int[0];
 			root.AddComponent<UIRootScene3>();
 			Make("Madre").tag = "Madre";
 			root.SetActive(true);

@@ -4,14 +4,13 @@ using UnityEngine;
 using Xunit;
 
 // J8: baby care in scene 4 (decoration, pages, nappy, bath, bottle, pacifier, cream, talc, toys, dirt, balloons).
-public class BabyCareTests : GameTest
+public class BabyCareTests : ScenePlayTest
 {
-	// The scene's slide strip: it only shows the page it is told.
-	class Slides : MonoBehaviour { public int page; void changeSlide(int p) { page = p; } }
 	// The analytics manager UIManager looks up, without its services.
 	class QuietAnalytics : AnalyticsManager { void Awake() { } void Start() { } }
 
 	UIRootScene4 root;
+	GameObject[] marks;
 	GameObject globos, nino, panal;
 	ManagerPanal mPanal;
 	Animator baby;
@@ -50,7 +49,7 @@ public class BabyCareTests : GameTest
 		UIManager.inAppIDAll = "all"; // left by the home scene's UIManager
 		typeof(UIManager).GetField("nextScrollPageInBabyCare", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, pendingPage);
 		Make("AnalyticsManager", typeof(QuietAnalytics));
-		Make("slides", typeof(Slides));
+		marks = Marks();
 		globos = Make("globos");
 		Prefab("Prefabs/pipi").tag = "pipi";
 		Baby();
@@ -224,7 +223,7 @@ public class BabyCareTests : GameTest
 		item.SendMessage("OnDragEnd");
 		Run(1.5f);
 		Assert.Equal(page, root.currentScrollPage);
-		Assert.Equal(page == 2 ? 2 : 0, GameObject.Find("slides").GetComponent<Slides>().page);
+		Assert.Equal(new[] { page == 1, page == 2 }, Array.ConvertAll(marks, m => m.activeSelf));
 		Assert.Equal(-1500 * (page - 1), root.herramientas.transform.localPosition.x, 1);
 		Assert.Equal(page == 2, root.bathZone.activeSelf);
 		Assert.Equal(page == 1, root.roomZone.activeSelf);
@@ -244,7 +243,8 @@ public class BabyCareTests : GameTest
 		Assert.Equal(2, root.obtainCurrentSubScene());
 		Assert.False(mPanal.isPanalOpen);
 		Assert.True(Is(panal.GetComponent<Animator>(), "Cerrar"));
-		Assert.Equal(2, GameObject.Find("slides").GetComponent<Slides>().page);
+		Assert.Equal(new[] { false, true }, Array.ConvertAll(marks, m => m.activeSelf));
+		Assert.False(Logged("no receiver"));
 		Assert.True(root.bathZone.activeSelf && !root.roomZone.activeSelf);
 		Next();
 		EngineHost.Frame();

@@ -28,7 +28,7 @@ public class BootTests : GameTest
 		Assert.True(PlayerPrefs.HasKey("AB_TYPE"));
 		Assert.Equal("apptoken0001", Adjust.StartedConfig.appToken);
 		Assert.EndsWith("_" + ABTestManager.GetABType(), GameAnalytics.Build);
-		Assert.Contains(GameAnalytics.DesignEvents, e => e.eventName == "StartApp");
+		Assert.Single(GameAnalytics.DesignEvents, e => e.eventName == "StartApp");
 		Assert.True(Logged("Correct Remote File!"));
 		Assert.True(Payments.paymentsParsed.ContainsKey("BtnShop3"));
 		Assert.NotNull(Object.FindObjectOfType<AnalyticsManager>());

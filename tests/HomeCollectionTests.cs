@@ -2,6 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using com.CYNORIX.GameManagerFramework.Base;
 using GameAnalyticsSDK;
 using UnityEngine;
@@ -114,12 +118,13 @@ public class HomeCollectionTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(2, false)]
-	[InlineData(2, true)]
-	[InlineData(1, false)]
-	public void IngamePromoButtonShowsInActivitiesAndOpensTheAppElseItsPopUp(int level, bool installed)
+	[InlineData(2, false, 0)]
+	[InlineData(2, true, 1)]
+	[InlineData(1, false, 0)]
+	public void IngamePromoButtonShowsInActivitiesAtItsPositionAndOpensTheAppElseItsPopUp(int level, bool installed, int group)
 	{
-		PlayerPrefs.SetInt("AB_TYPE", 0);
+		PlayerPrefs.SetInt("AB_TYPE", group);
+		string app = App + (group == 0 ? "app1" : "app3");
 		EngineHost.WwwBase = ServerFolder;
 		if (installed) foreach (string a in new[] { "app1", "app2", "app3" }) EngineHost.InstalledApps.Add(App + a);
 		Manager();
@@ -134,6 +139,7 @@ public class HomeCollectionTests : GameTest
 		GameObject go = new GameObject("PromoButton", typeof(RectTransform));
 		go.SetActive(false);
 		ConfigIngamePromoButton button = go.AddComponent<ConfigIngamePromoButton>();
+		button.parentRect = new GameObject("PromoAnchor", typeof(RectTransform)).GetComponent<RectTransform>();
 		go.AddComponent<Animator>();
 		button.buttonImage = go.AddComponent<UITexture>();
 		button.popup = popup;
@@ -142,19 +148,20 @@ public class HomeCollectionTests : GameTest
 		Assert.Equal(level != 1, go != null);
 		if (go == null) return;
 		Assert.True(button.buttonImage.mainTexture != null && go.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Show"));
+		Assert.Equal(group == 0 ? new Vector2(-10, -215) : new Vector2(88, -205), button.parentRect.anchoredPosition); // HOME, ACTIVITY
 
 		int sent = GameAnalytics.DesignEvents.Count;
 		button.ButtonPushed();
-		Assert.Equal(installed, Logged("startActivity " + App + "app1"));
+		Assert.Equal(installed, Logged("startActivity " + app));
 		Assert.Equal(!installed, popUp.activeSelf);
-		Assert.Equal(installed ? new string[0] : new[] { "Navigation:BTN:" + App + "app1" }, GameAnalytics.DesignEvents.Skip(sent).Select(e => e.eventName));
+		Assert.Equal(installed ? new string[0] : new[] { "Navigation:BTN:" + app }, GameAnalytics.DesignEvents.Skip(sent).Select(e => e.eventName));
 		if (installed) return;
 		popup.popupButton.ButtonPushed();
-		Assert.True(Logged("Application.OpenURL: market://details?id=" + App + "app1"));
+		Assert.True(Logged("Application.OpenURL: market://details?id=" + app));
 	}
 
 	[Fact]
-	public void SpecialPromoPopUpShowsItsAppAndReportsViewClickAndIgnore()
+	public void SpecialPromoPopUpLoadsOnceShowsItsAppAndReportsViewClickAndIgnore()
 	{
 		PlayerPrefs.SetInt("AB_TYPE", 0);
 		EngineHost.WwwBase = ServerFolder;
@@ -166,8 +173,23 @@ public class HomeCollectionTests : GameTest
 		popUp.popupButton = Child(go, "Button", typeof(SpecialPromoButton), typeof(UITexture)).GetComponent<SpecialPromoButton>();
 		popUp.popupButton.buttonImage = popUp.popupButton.GetComponent<UITexture>();
 		int sent = GameAnalytics.DesignEvents.Count;
-		popUp.LoadPopUp();
+		// A local server that answers the image only after several frames; UIRootScene1 asks on each frame till then.
+		TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+		server.Start();
+		EngineHost.WwwBase = "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port;
+		for (int frame = 0; frame < 5; frame++) { popUp.LoadPopUp(); EngineHost.Frame(); }
+		byte[] image = File.ReadAllBytes(Path.Combine(ServerFolder, "promo.example", "img", "app3.png"));
+		using (TcpClient client = server.AcceptTcpClient())
+		{
+			NetworkStream stream = client.GetStream();
+			stream.Read(new byte[4096], 0, 4096);
+			stream.Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + image.Length + "\r\nConnection: close\r\n\r\n"));
+			stream.Write(image);
+		}
+		for (int frame = 0; frame < 200 && !m.IsSpecialPopUpLoaded(); frame++) { Thread.Sleep(5); EngineHost.Frame(); }
 		Run(0.1f);
+		Assert.False(server.Pending());
+		server.Stop();
 		Assert.True(go.activeSelf && m.IsSpecialPopUpLoaded() && popUp.popupButton.buttonImage.mainTexture != null);
 		Assert.True(popUp.animator.GetCurrentAnimatorStateInfo(0).IsName("Show"));
 

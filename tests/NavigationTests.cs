@@ -37,7 +37,7 @@ public abstract class ScenePlayTest : GameTest
 		{
 			Child(root, "Bkg");
 			s2.herramientas = Make("herramientas", typeof(UIScrollView));
-			s2.slides = Make("slides");
+			s2.slides = Marks()[0].transform.parent.gameObject;
 			s2.nextFlecha = Make("flecha", typeof(Animation));
 			s2.flechaDer = Make("flechaDer", typeof(BoxCollider));
 			s2.flechaIzq = Make("flechaIzq", typeof(BoxCollider));
@@ -56,6 +56,15 @@ public abstract class ScenePlayTest : GameTest
 		root.SetActive(true);
 		EngineHost.Frame();
 		return ui;
+	}
+
+	/// <summary>The scene's page marks ("slides"), one per page; the scene opens on page 1.</summary>
+	protected static GameObject[] Marks()
+	{
+		GameObject slides = Make("slides", typeof(ManagerSlides));
+		GameObject[] marks = { Child(slides, "slide1"), Child(slides, "slide2") };
+		marks[1].SetActive(false);
+		return marks;
 	}
 
 	protected static GameObject Inactive(string name)
@@ -169,6 +178,8 @@ public class NavigationTests : ScenePlayTest
 		Run(2);
 		Assert.Equal(2, Application.loadedLevel);
 		Assert.Equal(-1500f, ui.herramientas.transform.localPosition.x);
+		Assert.True(ui.slides.transform.GetChild(1).gameObject.activeSelf && !ui.slides.transform.GetChild(0).gameObject.activeSelf);
+		Assert.False(Logged("no receiver"));
 		ui.goPrevScene();
 		Run(2);
 		Assert.Equal(2, Application.loadedLevel);

@@ -182,14 +182,22 @@ public class PurchaseTests : ServiceTest
 	}
 
 	[Fact]
-	public void ALevelStartRestoresTheStoreInventory()
+	public void EachLevelStartRestoresTheStoreInventoryOnceAndAsksForTheProducts()
 	{
 		Scene0.Analytics();
+		LoadPayments();
 		IAP.StandIn.Own(Rosa);
 		Visit(3);
 		Run(1);
 		Assert.True(UIManager.HasBought(Rosa));
 		Assert.False(UIManager.HasBought(Verde));
+		Visit(3);
+		Visit(3);
+		Run(5);
+		Assert.False(Logged("Exception"));
+		Assert.Equal(SingletonGameObject<ManagerPayment>.Instance.bundlesID, UIManager.productsList.Select(p => p.productId));
+		// One restore per inventory answer, one answer per start: each restore logs its two counts.
+		Assert.Equal(2 * IAP.StandIn.Inits.Count, EngineHost.Log.Count(l => l.Contains("La Lista de Pagos Hecchos")));
 	}
 
 	[Fact]

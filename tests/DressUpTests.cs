@@ -112,6 +112,7 @@ public class DressUpTests : GameTest
 		Assert.True(lista.activeSelf);
 		Assert.Null(GameObject.Find("Panel_Clipping/1_mama"));
 		Assert.True(root.menuBebe.gameObject.activeSelf && !root.menuMama.gameObject.activeSelf);
+		Assert.Equal("menu_lateral_bebe", root.menuLateral.GetComponent<UI2DSprite>().sprite2D.name);
 		Assert.Null(GameObject.Find("1_bebe/zOcio_gorro_azul"));
 		Assert.Equal(Vector3.zero, hat.transform.localPosition); // the grid closes the gap
 		Dress(hat, true);
@@ -163,7 +164,7 @@ public class DressUpTests : GameTest
 		Dress(Garment("1_mama", "falda_azul", typeof(ManagerRopaMadre)), true);
 		Assert.Null(Shown(momFig, "pantalon"));
 		Assert.Equal(dressWorn, Shown(momFig, "vestido_02") == null);
-		Assert.Equal(dressWorn, Shown(momFig, "top_01") == null); // top_00 has no art: the slot is emptied
+		Assert.Equal(dressWorn ? "top_00" : "top_01", Shown(momFig, "top_01").name); // the plain top over a dress
 		Assert.NotNull(Shown(momFig, "top_02"));
 		Assert.Equal(1, momFig.transform.FindChild("falda").childCount); // the sparkle on the dressed slot
 	}

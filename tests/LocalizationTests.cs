@@ -3,11 +3,14 @@ using Xunit;
 
 public class LocalizationTests : GameTest
 {
-	[Fact]
-	public void J14_TextsComeInTheDeviceLanguage()
+	[Theory]
+	[InlineData(SystemLanguage.Spanish, "store", "Tienda")]
+	[InlineData(SystemLanguage.French, "purcharse_done", "Achat effectué. Merci !")]
+	[InlineData(SystemLanguage.Japanese, "image_saved", "画像を保存しました。ギャラリーで見てね！")]
+	public void J14_TextsComeInTheDeviceLanguage(SystemLanguage device, string key, string text)
 	{
-		EngineHost.Language = SystemLanguage.Spanish;
-		Assert.Equal("Tienda", LocalizationManager.getInstance().GetText("store"));
+		EngineHost.Language = device;
+		Assert.Equal(text, LocalizationManager.getInstance().GetText(key));
 	}
 
 	[Theory]

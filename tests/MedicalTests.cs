@@ -108,7 +108,6 @@ public class MedicalTests : SceneTest
 	[Fact]
 	public void TheFeverComesOnceShowsHighOnTheThermometerAndThreeVitaminsCureIt()
 	{
-		Art("Sprites/digitos_101", "Sprites/digitos_high", "Sprites/digitos_98", "Sprites/digitos_safe");
 		FeverPrefab();
 		Scene();
 		mom.SendMessage("addFiebre");

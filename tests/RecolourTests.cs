@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>What the scene tests share: a level with its analytics, objects nested as saved, art (none is shipped).</summary>
+/// <summary>What the scene tests share: a level with its analytics, objects nested as saved, art (most is not shipped).</summary>
 public abstract class SceneTest : GameTest, IDisposable
 {
 	static readonly string GameResources = Path.Combine(Root, "Resources");
@@ -111,7 +111,7 @@ public class RecolourTests : SceneTest
 	public void TheBabyTakesTheMothersHairAndAGirlHerOwnArt(string mother, bool girl, string body, string face, string nappy)
 	{
 		Art("Sprites/bebes/bebe_nino_pelirrojo_cuerpo", "Sprites/bebes/ojos_nino_pelirrojo", "Sprites/bebes/cara_pelirrojo_llora",
-			"Sprites/bebes/bebe_negro_cuerpo", "Sprites/bebes/ojos_negro", "Sprites/bebes/bebe_panal_nina");
+			"Sprites/bebes/bebe_negro_cuerpo", "Sprites/bebes/ojos_negro");
 		UIManager.selectedMom = mother;
 		UIManager.isNina = girl;
 		Level(4);

@@ -31,6 +31,7 @@ public abstract class GameTest : IDisposable
 		EngineHost.Reset();
 		ResetStatics(typeof(UIManager).Assembly);
 		ResetStatics(typeof(IAP).Assembly);
+		LoadingViewPrefab();
 	}
 
 	public void Dispose()
@@ -45,7 +46,11 @@ public abstract class GameTest : IDisposable
 	{
 		EngineHost.Reset();
 		ResetStatics(typeof(UIManager).Assembly);
+		LoadingViewPrefab();
 	}
+
+	/// <summary>The loading overlay prefab the game's Resources hold (UIManager.showLodingView): the engine's part.</summary>
+	static void LoadingViewPrefab() { EngineHost.RegisterPrefab("loadingView", new GameObject("loadingView")); }
 
 	/// <summary>An active object with the given components (Awake and OnEnable run at once).</summary>
 	protected static GameObject Make(string name, params Type[] components)

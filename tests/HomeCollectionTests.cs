@@ -182,7 +182,7 @@ public class HomeCollectionTests : GameTest
 		using (TcpClient client = server.AcceptTcpClient())
 		{
 			NetworkStream stream = client.GetStream();
-			stream.Read(new byte[4096], 0, 4096);
+			for (StreamReader request = new StreamReader(stream); !string.IsNullOrEmpty(request.ReadLine());) { }
 			stream.Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + image.Length + "\r\nConnection: close\r\n\r\n"));
 			stream.Write(image);
 		}

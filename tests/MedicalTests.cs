@@ -197,6 +197,7 @@ public class MedicalTests : SceneTest
 	[Fact]
 	public void TheGaugeRisesEveryThirdValveTapAndLocksWhenFullUntilItsAnimationEnds()
 	{
+		EngineHost.RegisterPrefab("tensiometro_bola", new GameObject("tensiometro_bola")); // a puff of the bulb
 		Scene();
 		root.SendMessage("touchTensiometro", root);
 		Run(1.1f);

@@ -3,11 +3,11 @@ using UnityEngine;
 
 public static class NGUITools
 {
-	// A clone of prefab under parent, keeping the prefab's local position, rotation and scale; an empty child
-	// when prefab is null.
+	// A clone of prefab under parent, keeping the prefab's local position, rotation and scale; a null prefab
+	// fails as instantiating null does.
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
-		GameObject go = prefab != null ? (GameObject)Object.Instantiate(prefab) : new GameObject();
+		GameObject go = (GameObject)Object.Instantiate(prefab);
 		if (parent != null) go.transform.SetParent(parent.transform, false);
 		return go;
 	}

@@ -113,7 +113,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		// Takes a PNG (pixels and size) or a JPEG (size only: its pixels are not decoded and stay blank).
+		// Takes a PNG: its size, and its pixels when first read.
 		public bool LoadImage(byte[] data)
 		{
 			int w, h;
@@ -121,11 +121,6 @@ namespace UnityEngine
 			{
 				Resize(w, h);
 				pendingPng = data;
-				return true;
-			}
-			if (Jpeg.ReadSize(data, out w, out h))
-			{
-				Resize(w, h);
 				return true;
 			}
 			return false;
@@ -214,7 +209,7 @@ namespace UnityEngine
 	{
 	}
 
-	// PNG: 8-bit colour and grey images, not interlaced, are read; RGB or RGBA is written.
+	// PNG: 8-bit RGBA images, not interlaced, are read; RGB or RGBA is written.
 	internal static class Png
 	{
 		private static readonly byte[] Signature = { 137, 80, 78, 71, 13, 10, 26, 10 };
@@ -241,22 +236,15 @@ namespace UnityEngine
 		// Fills pixels (RGBA, bottom row first); formats not read leave it blank.
 		public static void Decode(byte[] d, int w, int h, byte[] pixels)
 		{
-			int depth = d[24], type = d[25], interlace = d[28];
-			int channels = type == 0 ? 1 : type == 2 ? 3 : type == 3 ? 1 : type == 4 ? 2 : type == 6 ? 4 : 0;
-			if (depth != 8 || interlace != 0 || channels == 0)
+			const int channels = 4;
+			if (d[24] != 8 || d[25] != 6 || d[28] != 0)
 				return;
 			MemoryStream idat = new MemoryStream();
-			byte[] palette = null, alpha = null;
 			for (int i = 8; i + 8 <= d.Length;)
 			{
 				int len = BE(d, i);
-				string kind = Encoding.ASCII.GetString(d, i + 4, 4);
-				if (kind == "IDAT")
+				if (Encoding.ASCII.GetString(d, i + 4, 4) == "IDAT")
 					idat.Write(d, i + 8, len);
-				else if (kind == "PLTE")
-					palette = d.AsSpan(i + 8, len).ToArray();
-				else if (kind == "tRNS")
-					alpha = d.AsSpan(i + 8, len).ToArray();
 				i += 12 + len;
 			}
 			idat.Position = 0;
@@ -278,39 +266,7 @@ namespace UnityEngine
 						: filter == 4 ? (pa <= pb && pa <= pc ? a : pb <= pc ? b : c) : 0;
 					cur[x] = (byte)(cur[x] + add);
 				}
-				int row = (h - 1 - y) * w * 4;
-				for (int x = 0; x < w; x++)
-				{
-					int o = row + x * 4, s = x * channels;
-					byte r, g, bl, al = 255;
-					if (type == 3)
-					{
-						int k = cur[s];
-						r = palette != null && k * 3 + 2 < palette.Length ? palette[k * 3] : (byte)0;
-						g = palette != null && k * 3 + 2 < palette.Length ? palette[k * 3 + 1] : (byte)0;
-						bl = palette != null && k * 3 + 2 < palette.Length ? palette[k * 3 + 2] : (byte)0;
-						if (alpha != null && k < alpha.Length)
-							al = alpha[k];
-					}
-					else if (channels <= 2)
-					{
-						r = g = bl = cur[s];
-						if (channels == 2)
-							al = cur[s + 1];
-					}
-					else
-					{
-						r = cur[s];
-						g = cur[s + 1];
-						bl = cur[s + 2];
-						if (channels == 4)
-							al = cur[s + 3];
-					}
-					pixels[o] = r;
-					pixels[o + 1] = g;
-					pixels[o + 2] = bl;
-					pixels[o + 3] = al;
-				}
+				Array.Copy(cur, 0, pixels, (h - 1 - y) * stride, stride);
 				byte[] t = prev;
 				prev = cur;
 				cur = t;
@@ -382,31 +338,6 @@ namespace UnityEngine
 			for (int i = start; i < start + count; i++)
 				crc = crcTable[(crc ^ d[i]) & 0xFF] ^ (crc >> 8);
 			return crc;
-		}
-	}
-
-	// JPEG: only the size, from the first frame header.
-	internal static class Jpeg
-	{
-		public static bool ReadSize(byte[] d, out int w, out int h)
-		{
-			w = h = 0;
-			if (d == null || d.Length < 4 || d[0] != 0xFF || d[1] != 0xD8)
-				return false;
-			for (int i = 2; i + 9 < d.Length;)
-			{
-				if (d[i] != 0xFF)
-					return false;
-				int marker = d[i + 1], len = (d[i + 2] << 8) | d[i + 3];
-				if (marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC)
-				{
-					h = (d[i + 5] << 8) | d[i + 6];
-					w = (d[i + 7] << 8) | d[i + 8];
-					return w > 0 && h > 0;
-				}
-				i += 2 + len;
-			}
-			return false;
 		}
 	}
 }

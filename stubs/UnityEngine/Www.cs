@@ -1,8 +1,7 @@
-// Stand-in for the Unity engine (UnityEngine): WWW and Ping. WWW fetches for real. With EngineHost.WwwBase
-// set, every http(s) address is served from this machine: http://host/path?q becomes <base>/host/path
-// (a folder: the query is dropped and a folder's index.html answers for it) or <base>/host/path?q (a
-// base of http://...). Unset, the request goes out as written (and fails offline, as a phone would).
-// file:// addresses read the local file.
+// Stand-in for the Unity engine (UnityEngine): WWW and Ping. WWW fetches for real, from this machine only:
+// with EngineHost.WwwBase set, http://host/path?q becomes <base>/host/path (a folder: the query is dropped
+// and a folder's index.html answers for it) or <base>/host/path?q (a base of http://...). Unset, every
+// request ends at once with an error, as on a phone offline.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -22,32 +21,28 @@ namespace UnityEngine
 
 		public WWW(string url)
 		{
-			string remote = url;
 			int scheme = url.IndexOf("://", StringComparison.Ordinal);
 			string baseAddress = EngineHost.WwwBase;
-			if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+			if (baseAddress == null || scheme <= 0 || !url.StartsWith("http", StringComparison.OrdinalIgnoreCase))
 			{
-				ReadFile(Uri.UnescapeDataString(url.Substring(7)), "Couldn't open file " + url.Substring(7));
+				mError = "Cannot resolve destination host";
+				done = true;
 				return;
 			}
-			if (baseAddress != null && scheme > 0 && url.StartsWith("http", StringComparison.OrdinalIgnoreCase))
+			string rest = url.Substring(scheme + 3);
+			if (baseAddress.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || baseAddress.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
 			{
-				string rest = url.Substring(scheme + 3);
-				if (baseAddress.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || baseAddress.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
-					remote = baseAddress.TrimEnd('/') + "/" + rest;
-				else
-				{
-					int cut = rest.IndexOfAny(new char[] { '?', '#' });
-					if (cut >= 0)
-						rest = rest.Substring(0, cut);
-					string path = Path.Combine(baseAddress, Uri.UnescapeDataString(rest).Replace('/', Path.DirectorySeparatorChar));
-					if (Directory.Exists(path))
-						path = Path.Combine(path, "index.html");
-					ReadFile(path, "404 Not Found");
-					return;
-				}
+				string remote = baseAddress.TrimEnd('/') + "/" + rest;
+				Task.Run(() => Fetch(remote));
+				return;
 			}
-			Task.Run(() => Fetch(remote));
+			int cut = rest.IndexOfAny(new char[] { '?', '#' });
+			if (cut >= 0)
+				rest = rest.Substring(0, cut);
+			string path = Path.Combine(baseAddress, Uri.UnescapeDataString(rest).Replace('/', Path.DirectorySeparatorChar));
+			if (Directory.Exists(path))
+				path = Path.Combine(path, "index.html");
+			ReadFile(path, "404 Not Found");
 		}
 
 		private void ReadFile(string path, string failure)

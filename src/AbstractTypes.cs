@@ -97,7 +97,7 @@ public enum GACartType
 }
 
 /// <summary>
-/// The kind of item a purchase gives, as GAPurchaseConfig assets store it (an int).
+/// The kind of item a purchase gives, as GAPurchaseConfig assets store it (by name).
 /// </summary>
 public enum GAItemType
 {

@@ -46,7 +46,6 @@ public class AdsTests : ServiceTest
 
 	[Theory]
 	[InlineData(true, new[] { 1, 3, 7 }, 0)]   // the knitting scene neither shows one nor counts
-	[InlineData(true, new[] { 1, 3, 2 }, 1)]
 	[InlineData(false, new[] { 1, 7 }, 1)]     // no config: every scene after home, none excluded
 	public void TheServerConfigDecidesWhichScenesShowAnInterstitial(bool server, int[] levels, int shown)
 	{

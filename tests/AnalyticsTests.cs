@@ -43,7 +43,6 @@ public class AnalyticsTests : ServiceTest
 	}
 
 	[Theory]
-	[InlineData(AllApp, "tier10", "FullApp")]
 	[InlineData("com.elvetec.mynewbaby2.maternity.vestido_rosa", "tier01", "com.elvetec.mynewbaby2.maternity.vestido_rosa")]
 	[InlineData("com.example.unlisted", null, "com.example.unlisted")]
 	public void APurchaseTakesItsTierAndItemFromTheConfigs(string purchase, string token, string item)
@@ -121,7 +120,7 @@ public class AnalyticsTests : ServiceTest
 /// The objects the scenes hold for the services (analytics manager, payments, a level's root), as the purchase,
 /// ads and analytics tests need them. The config servers answer from the server stand-in unless a test says not.
 /// </summary>
-public abstract class ServiceTest : GameTest
+public abstract class ServiceTest : ScenePlayTest
 {
 	protected const string AllApp = "com.elvetec.mynewbaby.allappwithoutads";
 

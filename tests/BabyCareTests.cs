@@ -6,9 +6,6 @@ using Xunit;
 // J8: baby care in scene 4 (decoration, pages, nappy, bath, bottle, pacifier, cream, talc, toys, dirt, balloons).
 public class BabyCareTests : ScenePlayTest
 {
-	// The analytics manager UIManager looks up, without its services.
-	class QuietAnalytics : AnalyticsManager { void Awake() { } void Start() { } }
-
 	UIRootScene4 root;
 	GameObject[] marks;
 	GameObject globos, nino, panal;
@@ -48,7 +45,7 @@ public class BabyCareTests : ScenePlayTest
 		Singleton.GetInstance().NoMoreBalloon = balloonsSeen;
 		UIManager.inAppIDAll = "all"; // left by the home scene's UIManager
 		typeof(UIManager).GetField("nextScrollPageInBabyCare", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, pendingPage);
-		Make("AnalyticsManager", typeof(QuietAnalytics));
+		AnalyticsOff();
 		marks = Marks();
 		globos = Make("globos");
 		Prefab("Prefabs/pipi").tag = "pipi";

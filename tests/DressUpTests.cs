@@ -4,8 +4,6 @@ using Xunit;
 // J9: dress-up in scene 5. Garment art used: Resources/Sprites/ropa_bebe/zOcio_gorro_rojo and body_rosa_01..03 (blank).
 public class DressUpTests : GameTest
 {
-	class QuietAnalytics : AnalyticsManager { void Awake() { } void Start() { } }
-
 	GameObject ui, babyFig, momFig, figure;
 
 	static GameObject Btn(GameObject parent, string name, string tag, GameObject target, string fn)
@@ -50,7 +48,7 @@ public class DressUpTests : GameTest
 		Application.LoadLevel(5);
 		EngineHost.Frame();
 		UIManager.inAppIDAll = "all"; // left by the home scene's UIManager
-		Make("AnalyticsManager", typeof(QuietAnalytics));
+		AnalyticsOff();
 		Make("Madre", typeof(UIAnchor)).tag = "Madre";
 		Make("tutorial_dress");
 		EngineHost.RegisterPrefab("destello_scn5", new GameObject("destello"));

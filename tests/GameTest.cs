@@ -52,6 +52,19 @@ public abstract class GameTest : IDisposable
 	/// <summary>The loading overlay prefab the game's Resources hold (UIManager.showLodingView): the engine's part.</summary>
 	static void LoadingViewPrefab() { EngineHost.RegisterPrefab("loadingView", new GameObject("loadingView")); }
 
+	/// <summary>The analytics object the scenes look up (kept from scene 0), with both of its services off.</summary>
+	protected static void AnalyticsOff()
+	{
+		GameObject service = new GameObject("service");
+		EngineHost.RegisterPrefab("service", service);
+		GameObject analytics = new GameObject("AnalyticsManager");
+		analytics.SetActive(false);
+		AnalyticsManager a = analytics.AddComponent<AnalyticsManager>();
+		a.adjustPrefab = a.gameAnalyticsPrefab = service;
+		a.activateAdjust = a.activateGA = false;
+		analytics.SetActive(true);
+	}
+
 	/// <summary>An active object with the given components (Awake and OnEnable run at once).</summary>
 	protected static GameObject Make(string name, params Type[] components)
 	{

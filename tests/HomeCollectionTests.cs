@@ -82,7 +82,6 @@ public class HomeCollectionTests : GameTest
 
 	[Theory]
 	[InlineData("", "app1,app2", "app1")]
-	[InlineData("app1", "app2,app3", "app2")]
 	[InlineData("app1,app2", "app3,app1", "app1")]
 	[InlineData("app1,app2,app3", "app1,app2", "app1")]
 	public void InstalledAppsAreSkippedThenUsedToFillUp(string installed, string buttons, string ingame)

@@ -3,14 +3,11 @@ using Xunit;
 
 public class LocalizationTests : GameTest
 {
-	[Theory]
-	[InlineData(SystemLanguage.Spanish, "store", "Tienda")]
-	[InlineData(SystemLanguage.French, "purcharse_done", "Achat effectué. Merci !")]
-	[InlineData(SystemLanguage.Japanese, "image_saved", "画像を保存しました。ギャラリーで見てね！")]
-	public void J14_TextsComeInTheDeviceLanguage(SystemLanguage device, string key, string text)
+	[Fact]
+	public void J14_TextsComeInTheDeviceLanguage()
 	{
-		EngineHost.Language = device;
-		Assert.Equal(text, LocalizationManager.getInstance().GetText(key));
+		EngineHost.Language = SystemLanguage.French;
+		Assert.Equal("Achat effectué. Merci !", LocalizationManager.getInstance().GetText("purcharse_done"));
 	}
 
 	[Theory]

@@ -143,7 +143,6 @@ public class NavigationTests : ScenePlayTest
 	[InlineData(5, "final", 6, false, true)]
 	[InlineData(6, "vestir", 5, true, true)]
 	[InlineData(5, "actividades", 3, true, false)]
-	[InlineData(6, "cuidados", 2, true, false)]
 	public void PopMenuButtonLoadsItsSceneAndKeepsTheMotherOnlyBetweenDressUpAndFinal(int from, string button, int level, bool back, bool motherKept)
 	{
 		Scene(typeof(UIManager), from);

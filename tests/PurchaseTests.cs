@@ -11,18 +11,7 @@ public class PurchaseTests : ServiceTest
 	const string Verde = "com.elvetec.mynewbaby2.maternity.vestido_verde";
 	const string Maternity = "com.elvetec.mynewbaby2.maternity.wardrobe";
 
-	/// <summary>Receives the info pop-up's text (UIManager.instanciatePopUp sends it setText).</summary>
-	class InfoText : MonoBehaviour
-	{
-		public string text;
-		void setText(string value) { text = value; }
-	}
-
-	static string Info()
-	{
-		InfoText[] shown = Object.FindObjectsOfType<InfoText>();
-		return shown.Length == 0 ? null : shown[shown.Length - 1].text;
-	}
+	static string Info() { return PopUpText("popUpInfo"); }
 
 	static string Text(string key) { return LocalizationManager.getInstance().GetText(key); }
 
@@ -67,9 +56,7 @@ public class PurchaseTests : ServiceTest
 	/// <summary>The store pop-up prefab with the parts PopUpPurchase looks up, and the info pop-up.</summary>
 	static void StorePrefabs()
 	{
-		GameObject info = new GameObject("popUpInfo");
-		EngineHost.RegisterPrefab("popUpInfo", info);
-		info.AddComponent<InfoText>();
+		TextPopUpPrefab("popUpInfo");
 
 		GameObject pop = new GameObject("PopUpPurchase");
 		EngineHost.RegisterPrefab("PopUpPurchase", pop);
@@ -117,6 +104,8 @@ public class PurchaseTests : ServiceTest
 		Assert.False(UIManager.HasBought(Rosa));
 		Assert.Equal(3, Locked().Length);
 		Assert.Empty(Adjust.TrackedEvents);
+		GameObject.Find("popUpInfo").SendMessage("touchCancel");
+		Run(1);
 
 		IAP.StandIn.AllowNextPurchase();
 		store.SendMessage("buyIndividualProduct");

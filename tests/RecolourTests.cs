@@ -20,14 +20,7 @@ public abstract class SceneTest : GameTest, IDisposable
 		UIManager.inAppIDAll = "all";   // as the boot scene's UIManager.Awake leaves it
 		Application.LoadLevel(level);
 		EngineHost.Frame();
-		GameObject service = new GameObject("service");
-		EngineHost.RegisterPrefab("service", service);
-		GameObject analytics = new GameObject("AnalyticsManager");
-		analytics.SetActive(false);
-		AnalyticsManager a = analytics.AddComponent<AnalyticsManager>();
-		a.adjustPrefab = a.gameAnalyticsPrefab = service;
-		a.activateAdjust = a.activateGA = false;
-		analytics.SetActive(true);
+		AnalyticsOff();
 	}
 
 	// The UI Root of a scene: its controller and the components the controller reads on it.
@@ -78,10 +71,19 @@ public abstract class SceneTest : GameTest, IDisposable
 /// <summary>J4: the mother and the baby take the colours of the mother chosen at home.</summary>
 public class RecolourTests : SceneTest
 {
-	[Theory]
-	[InlineData(3, "negra_scn2")]   // activities (as medical care): the scene's own mother, from the care folder
-	[InlineData(6, "negra")]        // final scene: a mother made from the blonde prefab, from the plain folder
-	public void J4_TheChosenMotherIsRecolouredWhenHerSceneStarts(int level, string folder)
+	[Fact]
+	public void J4_TheChosenMotherIsRecolouredWhenHerSceneStarts()
+	{
+		MotherRecolouredAtStart(3, "negra_scn2");   // activities (as medical care): the scene's own mother, from the care folder
+	}
+
+	[Fact]
+	public void TheFinalSceneMakesTheMotherFromTheBlondePrefabAndRecoloursHerFromThePlainFolder()
+	{
+		MotherRecolouredAtStart(6, "negra");
+	}
+
+	static void MotherRecolouredAtStart(int level, string folder)
 	{
 		Art("Sprites/" + folder + "/madre_negra_brazo");
 		UIManager.selectedMom = "Negra";

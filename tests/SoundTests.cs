@@ -5,14 +5,12 @@ using Xunit;
 // J17: sound on/off, random clips, songs. Blank clips used: Resources/Sounds/placeholder/blank_a and blank_b.
 public class SoundTests : GameTest
 {
-	class QuietAnalytics : AnalyticsManager { void Awake() { } void Start() { } }
-
 	const string Icon = "pop/popUp/menu/MenuRosaArribaRoot/MenuRosaArriba/borde_superior/root/btn_sonido_off/btn_sonido_on";
 
 	// A scene's UI Root with the main pop-up holding the sound button; returns the button's "on" icon.
 	static GameObject Scene(out UIButtonMessage soundButton)
 	{
-		Make("AnalyticsManager", typeof(QuietAnalytics));
+		AnalyticsOff();
 		GameObject pop = Make("popUpPrincipal");
 		pop.tag = "popUpPrincipal";
 		GameObject node = pop;

@@ -1,5 +1,5 @@
 // Stand-in for the NGUI UI library: touch input (UICamera), drag and drop (UIDragDropItem, UIDragDropRoot) and
-// UIButtonMessage. The host plays UICamera's part: it sets the statics and sends the messages (OnClick, OnDragStart,
+// UIButtonMessage. The host plays UICamera's part: it sets the statics and sends the messages (OnDragStart,
 // OnDrag(Vector2 delta), OnDragEnd...).
 using UnityEngine;
 
@@ -21,16 +21,6 @@ public class UICamera : MonoBehaviour
 public class UIDragDropRoot : MonoBehaviour
 {
 	public static Transform root;
-
-	void OnEnable()
-	{
-		root = transform;
-	}
-
-	void OnDisable()
-	{
-		if (root == transform) root = null;
-	}
 }
 
 // An item dragged by the touch: OnDragStart starts it, OnDrag moves it, OnDragEnd releases it on UICamera.hoveredObject.
@@ -107,16 +97,11 @@ public class UIDragDropItem : MonoBehaviour
 	}
 }
 
-// On a click, sends functionName to target (its own object when none) with the button's GameObject.
+// Send() sends functionName to target (its own object when none) with the button's GameObject.
 public class UIButtonMessage : MonoBehaviour
 {
 	public GameObject target;
 	public string functionName;
-
-	void OnClick()
-	{
-		if (enabled) Send();
-	}
 
 	public void Send()
 	{

@@ -29,24 +29,10 @@ public class UIGrid : MonoBehaviour
 	}
 }
 
-// Lays its active children out in a column, each below the one before by the height of its widget.
+// A table layout: only the flag the game sets.
 public class UITable : MonoBehaviour
 {
 	public bool repositionNow;
-
-	void LateUpdate()
-	{
-		if (!repositionNow) return;
-		repositionNow = false;
-		float y = 0f;
-		foreach (Transform child in transform)
-		{
-			if (!child.gameObject.activeSelf) continue;
-			child.localPosition = new Vector3(0f, y, child.localPosition.z);
-			UIWidget w = child.GetComponent<UIWidget>();
-			y -= w != null ? w.height : 0f;
-		}
-	}
 }
 
 // A horizontal strip moved by the drags of its UIDragScrollViews. The game added pages (the number of pages of

@@ -70,7 +70,7 @@ public class UILabel : UIWidget
 public class UIPanel : MonoBehaviour
 {
 	public int depth;
-	// Clip rectangle: centre x, y, then width, height.
+	// Clip rectangle; the game widens its width (z).
 	public Vector4 baseClipRegion;
 
 	// Nothing is drawn, so there are no draw calls to refresh or rebuild.

@@ -38,7 +38,6 @@ public static class IAP
 	public static void requestProductData(string[] iosProductIdentifiers, string[] androidSkus, Action<List<IAPProduct>> completionHandler)
 	{
 		string[] ids = androidSkus != null ? (string[])androidSkus.Clone() : new string[0];
-		StandIn.ProductRequests.Add(ids);
 		Debug.Log("[IAP stand-in] requestProductData: " + string.Join(", ", ids));
 		IAPStandInAnswers.Later(delegate {
 			List<IAPProduct> products = new List<IAPProduct>();
@@ -55,7 +54,6 @@ public static class IAP
 	{
 		bool allowed = StandIn.nextPurchaseAllowed;
 		StandIn.nextPurchaseAllowed = false;
-		StandIn.PurchasesAsked.Add(productId);
 		Debug.Log("[IAP stand-in] purchase asked: " + productId + (allowed ? " (allowed by the test)" : " (unpaid)"));
 		IAPStandInAnswers.Later(delegate {
 			if(allowed)
@@ -88,8 +86,6 @@ public static class IAP
 	public static class StandIn
 	{
 		public static readonly List<string> Inits = new List<string>();
-		public static readonly List<string[]> ProductRequests = new List<string[]>();
-		public static readonly List<string> PurchasesAsked = new List<string>();
 
 		internal static readonly List<string> owned = new List<string>();
 		internal static bool nextPurchaseAllowed;

@@ -32,7 +32,7 @@ namespace UnityEngine
 		public AndroidJavaException(string message) : base(message) { }
 	}
 
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		private readonly string className;
 		private readonly object value;
@@ -43,14 +43,10 @@ namespace UnityEngine
 			value = args != null && args.Length > 0 ? args[0] : null;
 		}
 
-		public void Dispose() { }
-
 		private object Answer(string method, object[] args)
 		{
 			if (args == null)
 				args = new object[] { null };
-			if (className == "android.content.Intent" && method == "getPackage")
-				return value;
 			if (method == "getPackageManager")
 				return new AndroidJavaObject("android.content.pm.PackageManager");
 			if (method == "getLaunchIntentForPackage" && className == "android.content.pm.PackageManager")

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Once = 1, Loop = 2, Default = 0 }
+	public enum WrapMode { Loop = 2, Default = 0 }
 
 	public class AnimationClip : Object
 	{
@@ -51,7 +51,7 @@ namespace UnityEngine
 			if (mEnabled && owner.ticking)
 			{
 				mTime += (now - clock) * mSpeed;
-				bool once = wrapMode == WrapMode.Once || wrapMode == WrapMode.Default;
+				bool once = wrapMode == WrapMode.Default;
 				if (once && (mSpeed > 0f ? mTime >= length : mSpeed < 0f && mTime <= 0f))
 				{
 					mEnabled = false;

@@ -18,7 +18,7 @@ namespace UnityEngine
 
 		public bool IsName(string name)
 		{
-			return name == stateName || name == "Base Layer." + stateName;
+			return name == stateName;
 		}
 
 		public float normalizedTime { get { return mNormalizedTime; } }
@@ -67,14 +67,9 @@ namespace UnityEngine
 
 		public void Play(string stateName)
 		{
-			Play(stateName, -1, 0f);
-		}
-
-		public void Play(string stateName, int layer, float normalizedTime)
-		{
 			Advance();
 			state = stateName;
-			stateTime = float.IsInfinity(normalizedTime) ? 0f : normalizedTime;
+			stateTime = 0f;
 		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)

@@ -1,8 +1,7 @@
-// Stand-in for the Unity engine (UnityEngine): coroutines and what they yield (Coroutine, WaitForSeconds,
+// Stand-in for the Unity engine (UnityEngine): coroutines (Coroutine) and what they yield (WaitForSeconds,
 // WaitForEndOfFrame, CustomYieldInstruction), run by EngineHost's frame loop.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -17,23 +16,20 @@ namespace UnityEngine
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
 	// Waits while keepWaiting (WWW derives from it).
-	public abstract class CustomYieldInstruction : IEnumerator
+	public abstract class CustomYieldInstruction
 	{
 		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public virtual void Reset() { }
 	}
 
 	public class AsyncOperation : YieldInstruction { }
 
 	public sealed class Coroutine : YieldInstruction
 	{
-		enum Wait { NextFrame, Seconds, EndOfFrame, Routine, Custom }
+		enum Wait { NextFrame, Seconds, EndOfFrame, Custom }
 
 		internal readonly MonoBehaviour owner;
 		internal readonly string methodName;
-		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		readonly IEnumerator routine;
 		internal bool done;
 		Wait wait;
 		object waitOn;
@@ -44,40 +40,29 @@ namespace UnityEngine
 		{
 			this.owner = owner;
 			this.methodName = methodName;
-			stack.Push(routine);
+			this.routine = routine;
 		}
 
-		// Runs to the next yield; a nested IEnumerator runs as part of this coroutine.
+		// Runs to the next yield.
 		internal void Step()
 		{
-			while (!done)
+			if (done) return;
+			bool more;
+			try { more = routine.MoveNext(); }
+			catch (Exception e) { Debug.LogException(e); Stop(); return; }
+			if (done) return;
+			if (!more) { Stop(); return; }
+			object y = routine.Current;
+			waitOn = y;
+			waitFrame = Time.frameCount;
+			if (y is CustomYieldInstruction) wait = Wait.Custom;
+			else if (y is WaitForSeconds) { wait = Wait.Seconds; waitUntil = EngineHost.time + ((WaitForSeconds)y).seconds; }
+			else if (y is WaitForEndOfFrame)
 			{
-				IEnumerator top = stack.Peek();
-				bool more;
-				try { more = top.MoveNext(); }
-				catch (Exception e) { Debug.LogException(e); Stop(); return; }
-				if (done) return;
-				if (!more)
-				{
-					stack.Pop();
-					if (stack.Count == 0) { Finish(); return; }
-					continue;
-				}
-				object y = top.Current;
-				waitOn = y;
-				waitFrame = Time.frameCount;
-				if (y is CustomYieldInstruction) wait = Wait.Custom;
-				else if (y is IEnumerator) { stack.Push((IEnumerator)y); continue; }
-				else if (y is WaitForSeconds) { wait = Wait.Seconds; waitUntil = EngineHost.time + ((WaitForSeconds)y).seconds; }
-				else if (y is WaitForEndOfFrame)
-				{
-					wait = Wait.EndOfFrame;
-					if (!EngineHost.inFrame || EngineHost.endOfFrame) waitFrame++;
-				}
-				else if (y is Coroutine) wait = Wait.Routine;
-				else wait = Wait.NextFrame;
-				return;
+				wait = Wait.EndOfFrame;
+				if (!EngineHost.inFrame || EngineHost.endOfFrame) waitFrame++;
 			}
+			else wait = Wait.NextFrame;
 		}
 
 		internal bool Ready(bool endOfFrame)
@@ -88,18 +73,9 @@ namespace UnityEngine
 			switch (wait)
 			{
 				case Wait.Seconds: return EngineHost.time >= waitUntil - 1e-6;
-				case Wait.Routine: return ((Coroutine)waitOn).done;
 				case Wait.Custom: return !((CustomYieldInstruction)waitOn).keepWaiting;
 				default: return true;
 			}
-		}
-
-		// Those waiting on it go on at once.
-		void Finish()
-		{
-			Stop();
-			foreach (Coroutine c in EngineHost.coroutines.ToArray())
-				if (!c.done && c.wait == Wait.Routine && c.waitOn == this) c.Step();
 		}
 
 		internal void Stop()

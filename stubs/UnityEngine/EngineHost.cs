@@ -139,9 +139,6 @@ namespace UnityEngine
 			Time.frameCount = 0;
 			Time.deltaTime = 0;
 			Time.timeScale = 1;
-			Screen.width = 1080;
-			Screen.height = 1920;
-			Input.multiTouchEnabled = true;
 			AudioListener.volume = 1f;
 			QuitRequested = false;
 			PlayerPrefs.Reload();

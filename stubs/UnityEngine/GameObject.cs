@@ -29,7 +29,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public Transform transform { get { return tr; } }
 		public string tag { get { return objTag; } set { objTag = value; } }
-		public int layer { get; set; }
 		public bool CompareTag(string t) { return objTag == t; }
 
 		public bool activeSelf { get { return selfActive; } }

@@ -176,15 +176,11 @@ namespace UnityEngine
 		{
 			shader = source.shader;
 			renderQueue = source.renderQueue;
-			mainTexture = source.mainTexture;
-			color = source.color;
 			name = source.name;
 		}
 
 		public Shader shader;
 		public int renderQueue = 2000;
-		public Texture mainTexture;
-		public Color color = Color.white;
 	}
 
 	public class Renderer : Component
@@ -201,7 +197,6 @@ namespace UnityEngine
 					mMaterial = sharedMaterial != null ? new Material(sharedMaterial) : new Material((Shader)null);
 				return mMaterial;
 			}
-			set { mMaterial = value; }
 		}
 	}
 

@@ -33,13 +33,14 @@ namespace UnityEngine
 
 	public class Screen
 	{
-		public static int width { get; set; } = 1080;
-		public static int height { get; set; } = 1920;
+		public static int width { get; } = 1080;
+		public static int height { get; } = 1920;
 	}
 
 	public class Input
 	{
-		public static bool multiTouchEnabled { get; set; } = true;
+		// set by the game; nothing here reads it
+		public static bool multiTouchEnabled { set { } }
 		// down for one frame after EngineHost.PressKey
 		public static bool GetKeyDown(KeyCode key) { return EngineHost.keysDown.Contains(key); }
 	}
@@ -85,6 +86,5 @@ namespace UnityEngine
 				return bom ? Encoding.UTF8.GetString(data, 3, data.Length - 3) : Encoding.UTF8.GetString(data);
 			}
 		}
-		public override string ToString() { return text; }
 	}
 }

@@ -60,10 +60,10 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		public static Object Instantiate(Object original) { return Clone(original, null, false, Vector3.zero, Quaternion.identity); }
+		public static Object Instantiate(Object original) { return Clone(original); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
-		static Object Clone(Object original, Transform parent, bool placed, Vector3 position, Quaternion rotation)
+		static Object Clone(Object original)
 		{
 			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject srcGo = original as GameObject ?? (original is Component ? ((Component)original).gameObject : null);
@@ -80,8 +80,6 @@ namespace UnityEngine
 			GameObject root = CloneTree(srcGo, map, sources);
 			root.name = srcGo.name + "(Clone)";
 			foreach (Component src in sources) CopyFields(src, map[src], src.GetType(), map);
-			if (parent != null) root.transform.AttachTo(parent);
-			if (placed) { root.transform.position = position; root.transform.rotation = rotation; }
 			foreach (GameObject go in root.Subtree())
 				if (go.activeInHierarchy) EngineHost.Activate(go);
 			return (Object)map[original];
@@ -92,7 +90,6 @@ namespace UnityEngine
 			GameObject dst = new GameObject(src.name, src.transform is RectTransform);
 			dst.SetActiveRaw(src.activeSelf);
 			dst.tag = src.tag;
-			dst.layer = src.layer;
 			map[src] = dst;
 			map[src.transform] = dst.transform;
 			dst.transform.localPosition = src.transform.localPosition;

@@ -88,8 +88,8 @@ namespace UnityEngine
 			mDirection = direction.normalized;
 		}
 
-		public Vector3 origin { get { return mOrigin; } set { mOrigin = value; } }
-		public Vector3 direction { get { return mDirection; } set { mDirection = value.normalized; } }
+		public Vector3 origin { get { return mOrigin; } }
+		public Vector3 direction { get { return mDirection; } }
 
 		public Vector3 GetPoint(float distance)
 		{
@@ -107,26 +107,22 @@ namespace UnityEngine
 
 	public static class Physics
 	{
+		// The nearest enabled box on an active object that the ray enters.
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
 		{
-			return Raycast(ray, out hitInfo, float.PositiveInfinity);
-		}
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-		{
-			RaycastHit[] hits = RaycastAll(ray, maxDistance);
+			RaycastHit[] hits = RaycastAll(ray);
 			hitInfo = hits.Length > 0 ? hits[0] : new RaycastHit();
 			return hits.Length > 0;
 		}
 
 		// Every enabled box on an active object that the ray enters, nearest first.
-		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance)
+		static RaycastHit[] RaycastAll(Ray ray)
 		{
 			List<RaycastHit> hits = new List<RaycastHit>();
 			foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider>())
 			{
 				float d;
-				if (box.enabled && box.gameObject.activeInHierarchy && box.Intersect(ray, out d) && d <= maxDistance)
+				if (box.enabled && box.gameObject.activeInHierarchy && box.Intersect(ray, out d))
 				{
 					RaycastHit h = new RaycastHit();
 					h.collider = box;

@@ -36,14 +36,13 @@ namespace UnityEngine
 		public static bool HasKey(string key) { return Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key); }
 		public static int GetInt(string key, int defaultValue = 0) { int v; return Data.ints.TryGetValue(key, out v) ? v : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { string v; return Data.strings.TryGetValue(key, out v) ? v : defaultValue; }
-		public static void SetInt(string key, int value) { DeleteKey(key, false); Data.ints[key] = value; Save(); }
-		public static void SetString(string key, string value) { DeleteKey(key, false); Data.strings[key] = value; Save(); }
-		static void DeleteKey(string key, bool save)
+		public static void SetInt(string key, int value) { DeleteKey(key); Data.ints[key] = value; Save(); }
+		public static void SetString(string key, string value) { DeleteKey(key); Data.strings[key] = value; Save(); }
+		static void DeleteKey(string key)
 		{
 			Data.ints.Remove(key);
 			Data.floats.Remove(key);
 			Data.strings.Remove(key);
-			if (save) Save();
 		}
 		public static void Save()
 		{

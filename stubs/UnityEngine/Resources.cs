@@ -13,7 +13,7 @@ namespace UnityEngine
 	{
 		// loaded assets by path: a second load gives the same object
 		internal static readonly Dictionary<string, List<Object>> cache = new Dictionary<string, List<Object>>();
-		static readonly string[] textExt = { ".txt", ".csv", ".json" };
+		static readonly string[] textExt = { ".csv", ".json" };
 		static readonly string[] imageExt = { ".png" };
 		static readonly string[] soundExt = { ".wav" };
 		static readonly JsonSerializerOptions json = new JsonSerializerOptions { IncludeFields = true, PropertyNameCaseInsensitive = true,

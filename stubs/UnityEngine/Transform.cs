@@ -94,6 +94,6 @@ namespace UnityEngine
 	{
 		internal RectTransform() { }
 		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
-		public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
+		public Vector3 anchoredPosition3D { set { localPosition = value; } }
 	}
 }

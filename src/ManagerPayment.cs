@@ -151,8 +151,9 @@ public class ManagerPayment : SingletonGameObject<ManagerPayment> {
 		print ("SE SUBSCRIBE AL EVENTO");
 
 		yield return new WaitForSeconds (4.0F);
-		if (GameObject.Find("Splash") != null)
-			GameObject.Find("Splash").GetComponent<Animator>().Play("AnimateSplash");
+		GameObject splash = GameObject.Find("Splash");
+		if (splash != null)
+			splash.GetComponent<Animator>().Play("AnimateSplash");
 
 		
 		IAP.requestProductData (SingletonGameObject<ManagerPayment>.Instance.bundlesID.ToArray (), SingletonGameObject<ManagerPayment>.Instance.bundlesID.ToArray (), productList => {

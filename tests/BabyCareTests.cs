@@ -7,8 +7,7 @@ using Xunit;
 public class BabyCareTests : ScenePlayTest
 {
 	UIRootScene4 root;
-	GameObject[] marks;
-	GameObject globos, nino, panal;
+	GameObject slides, globos, nino, panal;
 	ManagerPanal mPanal;
 	Animator baby;
 
@@ -46,7 +45,7 @@ public class BabyCareTests : ScenePlayTest
 		UIManager.inAppIDAll = "all"; // left by the home scene's UIManager
 		typeof(UIManager).GetField("nextScrollPageInBabyCare", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, pendingPage);
 		AnalyticsOff();
-		marks = Marks();
+		slides = Slides();
 		globos = Make("globos");
 		Prefab("Prefabs/pipi").tag = "pipi";
 		Baby();
@@ -220,7 +219,7 @@ public class BabyCareTests : ScenePlayTest
 		item.SendMessage("OnDragEnd");
 		Run(1.5f);
 		Assert.Equal(page, root.currentScrollPage);
-		Assert.Equal(new[] { page == 1, page == 2 }, Array.ConvertAll(marks, m => m.activeSelf));
+		Assert.Equal(new[] { page == 1, page == 2 }, MarksShown(slides));
 		Assert.Equal(-1500 * (page - 1), root.herramientas.transform.localPosition.x, 1);
 		Assert.Equal(page == 2, root.bathZone.activeSelf);
 		Assert.Equal(page == 1, root.roomZone.activeSelf);
@@ -240,7 +239,7 @@ public class BabyCareTests : ScenePlayTest
 		Assert.Equal(2, root.obtainCurrentSubScene());
 		Assert.False(mPanal.isPanalOpen);
 		Assert.True(Is(panal.GetComponent<Animator>(), "Cerrar"));
-		Assert.Equal(new[] { false, true }, Array.ConvertAll(marks, m => m.activeSelf));
+		Assert.Equal(new[] { false, true }, MarksShown(slides));
 		Assert.False(Logged("no receiver"));
 		Assert.True(root.bathZone.activeSelf && !root.roomZone.activeSelf);
 		Next();

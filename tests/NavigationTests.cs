@@ -37,7 +37,7 @@ public abstract class ScenePlayTest : GameTest
 		{
 			Child(root, "Bkg");
 			s2.herramientas = Make("herramientas", typeof(UIScrollView));
-			s2.slides = Marks()[0].transform.parent.gameObject;
+			s2.slides = Slides();
 			s2.nextFlecha = Make("flecha", typeof(Animation));
 			s2.flechaDer = Make("flechaDer", typeof(BoxCollider));
 			s2.flechaIzq = Make("flechaIzq", typeof(BoxCollider));
@@ -59,12 +59,17 @@ public abstract class ScenePlayTest : GameTest
 	}
 
 	/// <summary>The scene's page marks ("slides"), one per page; the scene opens on page 1.</summary>
-	protected static GameObject[] Marks()
+	protected static GameObject Slides()
 	{
 		GameObject slides = Make("slides", typeof(ManagerSlides));
-		GameObject[] marks = { Child(slides, "slide1"), Child(slides, "slide2") };
-		marks[1].SetActive(false);
-		return marks;
+		Child(slides, "slide1");
+		Child(slides, "slide2").SetActive(false);
+		return slides;
+	}
+
+	protected static bool[] MarksShown(GameObject slides)
+	{
+		return new[] { slides.transform.GetChild(0).gameObject.activeSelf, slides.transform.GetChild(1).gameObject.activeSelf };
 	}
 
 	protected static GameObject Inactive(string name)
@@ -177,7 +182,7 @@ public class NavigationTests : ScenePlayTest
 		Run(2);
 		Assert.Equal(2, Application.loadedLevel);
 		Assert.Equal(-1500f, ui.herramientas.transform.localPosition.x);
-		Assert.True(ui.slides.transform.GetChild(1).gameObject.activeSelf && !ui.slides.transform.GetChild(0).gameObject.activeSelf);
+		Assert.Equal(new[] { false, true }, MarksShown(ui.slides));
 		Assert.False(Logged("no receiver"));
 		ui.goPrevScene();
 		Run(2);

@@ -17,7 +17,6 @@ public class EcografiaDraggable : UIDragDropItem {
 		uiRoot2 =uiRoot.GetComponent<UIRootScene2>();
 		ecografo = GameObject.Find("m_ecografo");
 		
-		// Copied once here, so later camera status changes go unseen in this object.
 		statusCamera = uiRoot2.statusCamera;
 		
 		myGameObject = gameObject;
@@ -40,7 +39,8 @@ public class EcografiaDraggable : UIDragDropItem {
 		Debug.Log ("Inicia Entrada");
 		uiRoot2.hideAll();
 		
-		// Switches between statuses 1 and 0 using the value copied at Start.
+		// Switches between statuses 1 and 0 from the scene's current status.
+		statusCamera = uiRoot2.statusCamera;
 		if(statusCamera != 1){
 		uiRoot2.setStatusCamera(1);
 		}else{

@@ -15,8 +15,6 @@ public class EcografoDraggable : UIDragDropItem {
 		uiRoot = GameObject.Find ("UI Root");
 		uiRoot2 = uiRoot.GetComponent<UIRootScene2>();
 		ecografo = GameObject.Find("m_ecografo");
-		// The camera status is copied once here, so later changes through setStatusCamera are not
-		// seen by ActivarEcografo.
 		statusCamera = uiRoot2.statusCamera;
 		myGameObject = gameObject;
 		myUI2DSprite = myGameObject.GetComponent<UI2DSprite>();
@@ -38,7 +36,8 @@ public class EcografoDraggable : UIDragDropItem {
 		Debug.Log ("Inicia Entrada");
 		uiRoot2.hideAll ();
 		 
-		 // Toggles between camera status 1 and 0 using the value read in Start.
+		 // Toggles between camera status 1 and 0 from the scene's current status.
+		 statusCamera = uiRoot2.statusCamera;
 		 if(statusCamera!=1) uiRoot2.setStatusCamera(1);
 		 else uiRoot2.setStatusCamera(0);
 		 myGameObject.GetComponent<Animator>().Play("Hide");

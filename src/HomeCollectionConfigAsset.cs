@@ -90,7 +90,7 @@ public class HomeCollectionConfigAsset : ScriptableObject
     //--------------------------------------------------------------------
 	public HomeCollectionConfigItem GetHomeCollectionConfig (string id, bool useDefaultIfDoesNotExist = true) {
 		if (string.IsNullOrEmpty (id)) {
-			return GetDefaultHomeCollectionConfig();
+			return useDefaultIfDoesNotExist ? GetDefaultHomeCollectionConfig() : null;
 		}
 
 		HomeCollectionConfigItem ret = null;

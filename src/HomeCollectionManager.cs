@@ -22,7 +22,7 @@ public class HomeCollectionManager : com.CYNORIX.GameManagerFramework.Base.Singl
 	private const string CONFIG_IPHONE = "Iphone";
 
 	private const string JSON_NAME = "homeCollectionConfig.json";
-	private const string SERVER_URL = "http://promo.example/HomeCollection/MNB";
+	private const string SERVER_URL = "https://promo.example/HomeCollection/MNB";
 
 	private const string SPLIT_SEPARATOR = "@_@";
 

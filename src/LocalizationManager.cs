@@ -323,7 +323,7 @@ public class LocalizationManager : ScriptableObject
 				quoted = false;
 			else if(_str[i].Equals(TextFileSplitter[0]) && quoted)
 			{
-				_str = ReplaceAt(_str, i, '@');
+				_str = ReplaceAt(_str, i, '\u0001');
 			}
 		}
 		return _str;
@@ -331,7 +331,7 @@ public class LocalizationManager : ScriptableObject
 	
 	private string cleanSafeChars(string _str)
 	{
-		return _str.Replace('@', TextFileSplitter[0]);
+		return _str.Replace('\u0001', TextFileSplitter[0]);
 	}
 	
 	private string cleanQuotes(string _str)

@@ -81,7 +81,9 @@ public class ManagerAdvertisements : SingletonGameObject<ManagerAdvertisements>
 
 		// Excluded scenes return before the counter is touched, so they neither show an ad nor
 		// count towards the next one.
+		// The home scene still allows the later scenes' ads when it shows none itself.
 		if(scenesThatNotShowAds.Contains(scene)){	
+			if(scene == 1) activateInterstitial = true;
 			return;
 		}
 
@@ -186,7 +188,7 @@ public class ManagerAdvertisements : SingletonGameObject<ManagerAdvertisements>
 		{
 			// Parse errors here are not caught, so a malformed number stops the remaining settings
 			// from being read.
-			timeToShowAds = float.Parse(valor);
+			timeToShowAds = float.Parse(valor, System.Globalization.CultureInfo.InvariantCulture);
 		}		
 		if(adsConf.TryGetValue(Param_numberOfScenesBetweenAds, out valor))
 		{
@@ -202,7 +204,7 @@ public class ManagerAdvertisements : SingletonGameObject<ManagerAdvertisements>
 		}
 		if(adsConf.TryGetValue(Param_timeBetweenAds, out valor))
 		{
-			timeBetweenAds = float.Parse(valor);
+			timeBetweenAds = float.Parse(valor, System.Globalization.CultureInfo.InvariantCulture);
 		}
 		parseScenesThatNotShowAds(adsConf);
 	}

@@ -43,6 +43,7 @@ public class ManagerJuguete : UIDragDropItem
 		// Cached again here because this may be called before Awake has run on this object.
 		myTransform = this.transform;
 		animatorJuguete = gameObject.GetComponent<Animation>();
+		AS = GetComponent<AudioSource>();
 		Debug.Log ("Cambio el juguete a "+go.name);
 		// Selecting the current toy again does nothing.
 		if (jugueteSelected != go.name)

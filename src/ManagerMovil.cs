@@ -67,9 +67,8 @@ public class ManagerMovil : UIDragDropItem
 		boxCollider.size = new Vector3(thisBoxCollider.size.x, thisBoxCollider.size.y, thisBoxCollider.size.z);
 		boxCollider.center = new Vector3(thisBoxCollider.center.x, thisBoxCollider.center.y, thisBoxCollider.center.z);
 
-		// The old mobile is not destroyed yet, so this may return its animation instead of the new
-		// one.
-		Animation anim = myTransform.GetComponentInChildren<Animation> ();
+		// Looked up on the new mobile, since the old one is not destroyed until the end of the frame.
+		Animation anim = currentMovil.GetComponentInChildren<Animation> ();
 		Debug.Log (anim);
 		if (anim != null)
 		{
@@ -83,9 +82,9 @@ public class ManagerMovil : UIDragDropItem
 	{
 		if (currentMovil != null)
 		{
-			// The holder keeps the last collider size, so it stays touchable after the mobile is
-			// removed.
+			// The holder's collider goes back to zero size, so nothing is left to touch or drag.
 			Destroy(currentMovil.gameObject);
+			boxCollider.size = Vector3.zero;
 		}
 	}
 

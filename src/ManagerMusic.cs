@@ -37,6 +37,7 @@ public class ManagerMusic : MonoBehaviour
 
 	void OnDisable()
 	{
+		if(!isPause) stopSong();
 		index = 0;
 		changeSong();
 	}

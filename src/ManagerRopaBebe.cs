@@ -165,8 +165,6 @@ public class ManagerRopaBebe : UIDragDropItem {
 
 			gameObj_target = root.transform.FindChild(wear).gameObject;
 
-			gameObj_target.GetComponent<UI2DSprite>().MakePixelPerfect();
-
 			// Dress or body replaces almost the whole outfit, so every clashing slot is cleared
 			// before the new sprite is set.
 			if(wear == this.ropa.vestido || wear == this.ropa.body )
@@ -190,6 +188,7 @@ public class ManagerRopaBebe : UIDragDropItem {
 			// Trousers and skirt exclude each other and any body or dress.
 			if(wear == this.ropa.pantalon || wear == this.ropa.falda )
 			{
+				root.transform.FindChild(this.ropa.pantalon).GetComponent<UI2DSprite>().sprite2D = null;
 				root.transform.FindChild(this.ropa.falda).GetComponent<UI2DSprite>().sprite2D = null;
 				root.transform.FindChild(this.ropa.body).GetComponent<UI2DSprite>().sprite2D = null;
 				root.transform.FindChild(this.ropa.body+"_02").GetComponent<UI2DSprite>().sprite2D = null;
@@ -253,6 +252,7 @@ public class ManagerRopaBebe : UIDragDropItem {
 			{
 				gameObj_target.GetComponent<UI2DSprite>().sprite2D = sprite ;
 			}
+			gameObj_target.GetComponent<UI2DSprite>().MakePixelPerfect();
 
 			// The sparkle is parented to the target slot and removed after 2 seconds.
 			GameObject destelloNew = Instantiate(Resources.Load("destello_scn5")) as GameObject;

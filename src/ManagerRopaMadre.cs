@@ -85,8 +85,10 @@ public class ManagerRopaMadre : UIDragDropItem {
 		this.rigidBody.isKinematic = true;
 		if( this.isTouching )
 		{
-			// The slot is the name up to the first underscore, e.g. "falda_azul" gives "falda".
+			// The slot is the name up to the first underscore, e.g. "falda_azul" gives "falda"; a jewel
+			// keeps its second part too, e.g. "joya_abajo_perla" gives "joya_abajo".
 			string wear = transform.name.Split('_')[0];
+			if(wear == "joya") wear += "_" + transform.name.Split('_')[1];
 
 			Sprite sprite = Resources.Load<Sprite>("Sprites/ropa_madre/"+this.name);
 			

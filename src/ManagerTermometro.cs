@@ -41,9 +41,11 @@ public class ManagerTermometro : UIDragDropItem {
 		if(isTouching == true){
 			timer += Time.deltaTime;
 			if(timer > NumberOfSecondsToWait){
-				// Forced release with a null surface; timer and isTouching are cleared only when
-				// the collision with "Boca" later ends.
+				// Forced release with a null surface; the disabled collider sends no exit, so the
+				// touch ends here.
 				OnDragDropRelease (null);
+				isTouching = false;
+				timer = 0;
 			}
 		}
 	}

@@ -53,6 +53,7 @@ public class PurchaseBannerItemHome : MonoBehaviour
 			Debug.Log("Correct Remote File!");
 			response = www.text;
 		}
+		www.Dispose();
 		
 		
 		bannerConf = JsonMapper.ToObject<Dictionary<string, Dictionary<string,string>>>(response);
@@ -64,7 +65,7 @@ public class PurchaseBannerItemHome : MonoBehaviour
 	void parseJsonBannerConf()
 	{
 		Dictionary<string, string> bannerConfKeys;
-		if (bannerConf.TryGetValue(bannerConfKey, out bannerConfKeys))
+		if (bannerConf != null && bannerConf.TryGetValue(bannerConfKey, out bannerConfKeys))
 		{
 			string value;
 			bannerConfKeys.TryGetValue("enable", out value);
@@ -85,10 +86,10 @@ public class PurchaseBannerItemHome : MonoBehaviour
 	void checkBanner()
 	{
 		bool authorisedCountry = false;
-		if(!string.IsNullOrEmpty(countryCode)){
+		if(!string.IsNullOrEmpty(countryCode) && bannerConf != null){
 			Dictionary<string, string> countries;
 			bannerConf.TryGetValue(countriesConfKey, out countries);
-			authorisedCountry = countries.ContainsValue(countryCode);
+			authorisedCountry = countries != null && countries.ContainsValue(countryCode);
 		}
 
 		bool enableAtCountry = allCountries == true || authorisedCountry == true ? true : false;
@@ -125,6 +126,7 @@ public class PurchaseBannerItemHome : MonoBehaviour
 			responseJson.TryGetValue("country", out countryCode);
 
 		}
+		download.Dispose();
 
 		checkBanner();
 	}

@@ -25,9 +25,7 @@ public class TalcoDraggable : MenuItemDraggable {
 		
 		// Giving the groper rotation
 		Quaternion rot = this.transform.localRotation;
-		// This writes the raw quaternion component, not an angle in degrees, so the result is not
-		// a 90 degree turn.
-		rot.z = 90;
+		rot = Quaternion.Euler(rot.eulerAngles.x, rot.eulerAngles.y, 90);
 		this.transform.localRotation = rot;
 		
 		talcoParticulas = NGUITools.AddChild(myGameObject,Resources.Load("Prefabs/particula_talco") as GameObject);

@@ -34,7 +34,9 @@ public class UIRootScene5 : UIManager {
 		this.menuPushed = this.menuMama;
 		this.otherMenu = this.menuBebe;
 
-		// Opens the mother's first category at load, so the side menu is never empty.
+		// Opens the mother's first category at load, so the side menu is never empty; the knitted
+		// garments are read first, so the ones kept are shown.
+		list = Singleton.GetInstance().getWears();
 		touchBtnMenu(defaultBotonMama);
 	}
 

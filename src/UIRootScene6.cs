@@ -79,9 +79,14 @@ public class UIRootScene6 : UIManager
         // ReadPixels reads from the active render texture, so rt must be active first.
         RenderTexture.active = rt;
         screenShot.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+        // The camera goes back to the screen.
+        cameraPhoto.targetTexture = null;
+        RenderTexture.active = null;
         // Apply uploads the read pixels before encoding.
         screenShot.Apply();
         System.IO.File.WriteAllBytes(path, screenShot.EncodeToPNG());
+        Destroy(rt);
+        Destroy(screenShot);
 
         return path;
 	}

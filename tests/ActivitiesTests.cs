@@ -115,5 +115,9 @@ public class ActivitiesTests : SceneTest
 		Assert.Equal(-1, Song());
 		music.SendMessage("play", playButton);
 		Assert.Equal(0, Song());
+
+		root.SendMessage("touchApple", apple);   // closes the iPod: the song and the dance stop
+		Assert.Equal(-1, Song());
+		Assert.False(music.GetComponent<AudioSource>().isPlaying || music.GetComponent<AnalyticsTimerItem>().timerActive);
 	}
 }

@@ -57,6 +57,21 @@ public class AdsTests : ServiceTest
 		Assert.Equal(shown, Shown);
 	}
 
+	[Fact]
+	public void NoInterstitialAtHomeStillLetsTheLaterScenesShowThem()
+	{
+		string server = System.IO.Path.Combine(Application.persistentDataPath, "www"), config = System.IO.Path.Combine("ads-config.example", "config", "adsConfiguration_Android.json");
+		System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(System.IO.Path.Combine(server, config)));
+		System.IO.File.WriteAllText(System.IO.Path.Combine(server, config), System.IO.File.ReadAllText(System.IO.Path.Combine(ServerFolder, config))
+			.Replace("\"interstitialInHome\": \"true\"", "\"interstitialInHome\": \"false\""));
+		EngineHost.WwwBase = server;
+		Boot();
+		ManagerAdvertisements ads = SingletonGameObject<ManagerAdvertisements>.Instance;
+		foreach (int level in new[] { 1, 3, 2 }) ads.checkAdsIntersital(level);
+		Run(2);
+		Assert.Equal(1, Shown);
+	}
+
 	[Theory]
 	[InlineData(1, false, false)]   // home: never
 	[InlineData(3, false, true)]

@@ -198,6 +198,10 @@ public class BabyCareTests : ScenePlayTest
 		Assert.Equal(new Vector3(725, 950, 0), holder.transform.localPosition);
 		holder.SendMessage("OnDragEnd");
 		Assert.False(baby.GetBool("bebeSonrie"));
+
+		Prefab("Prefabs/movil_nubes", typeof(Animation), typeof(BoxCollider));
+		holder.SendMessage("setMovil", new GameObject("movil_nubes"));   // the old one goes at the frame's end
+		Assert.True(holder.transform.FindChild("movil_nubes(Clone)").GetComponent<Animation>().isPlaying);
 	}
 
 	[Theory]
@@ -441,6 +445,17 @@ public class BabyCareTests : ScenePlayTest
 		Assert.Equal(new Vector3(23, -51, 0), toy.transform.localPosition);
 		toy.SendMessage("OnDragEnd");
 		Assert.False(baby.GetBool("bebeSonrie"));
+	}
+
+	[Fact]
+	public void Toys_AToyChosenBeforeItsObjectWakesPlaysItsSound()   // Sounds/fx_otros/fx_pelota: a blank clip
+	{
+		Baby();
+		GameObject toy = new GameObject("juguete");
+		toy.SetActive(false);
+		foreach (Type t in new[] { typeof(UI2DSprite), typeof(Animation), typeof(AudioSource), typeof(ManagerJuguete) }) toy.AddComponent(t);
+		toy.GetComponent<ManagerJuguete>().changeJuguete(new GameObject("pelota"));
+		Assert.Equal("fx_pelota", toy.GetComponent<AudioSource>().clip.name);
 	}
 
 	[Theory]

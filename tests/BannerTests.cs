@@ -58,6 +58,7 @@ public class BannerTests : ScenePlayTest
 	{
 		GameObject banner = HomeBanner();
 		Run(10);
-		Assert.False(banner.activeSelf);
+		Assert.True(banner == null);   // removed, as when its configuration turns it off
+		Assert.False(Logged("Exception"));
 	}
 }

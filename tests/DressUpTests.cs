@@ -43,7 +43,7 @@ public class DressUpTests : GameTest
 	static Sprite Shown(GameObject fig, string slot) { return fig.transform.FindChild(slot).GetComponent<UI2DSprite>().sprite2D; }
 
 	// Scene 5: the mother and baby menus, the side menu of garment lists, the two figures and the drop zone.
-	UIRootScene5 Scene5()
+	UIRootScene5 Scene5(string knittedForMother = null)
 	{
 		Application.LoadLevel(5);
 		EngineHost.Frame();
@@ -55,7 +55,7 @@ public class DressUpTests : GameTest
 		figure = Make("Collider", typeof(BoxCollider));
 		babyFig = Figure("ropa_bebe", "vestido", "vestido_02", "pantalon", "calcetines", "gafas", "camiseta", "camiseta_02",
 			"camiseta_03", "diadema", "gorro", "zapatos", "falda", "body", "body_02", "body_03", "rebeca");
-		momFig = Figure("ropa_madre", "vestido_01", "vestido_02", "top_01", "top_02", "pantalon", "falda");
+		momFig = Figure("ropa_madre", "vestido_01", "vestido_02", "top_01", "top_02", "pantalon", "falda", "joya_abajo");
 		ui = new GameObject("UI Root");
 		ui.SetActive(false);
 		ui.AddComponent<UIRoot>();
@@ -68,6 +68,7 @@ public class DressUpTests : GameTest
 		root.menuLateral = Make("menuLateral", typeof(UI2DSprite));
 		GameObject clip = Child(root.menuLateral, "Panel_Clipping", typeof(UIScrollView));
 		foreach (string list in new[] { "1_mama", "2_mama", "1_bebe" }) Child(clip, list, typeof(UIMyGrid)).SetActive(false);
+		if (knittedForMother != null) Child(clip.transform.FindChild("1_mama").gameObject, knittedForMother, typeof(UI2DSprite));
 		ui.SetActive(true);
 		EngineHost.Frame();
 		return root;
@@ -116,6 +117,7 @@ public class DressUpTests : GameTest
 		Dress(hat, true);
 		Run(1);
 		Assert.Equal("zOcio_gorro_rojo", Shown(babyFig, "gorro").name);
+		Assert.Equal(new Vector2(1, 1), babyFig.transform.FindChild("gorro").GetComponent<UI2DSprite>().localSize);   // the new art's size
 		Assert.Null(Shown(babyFig, "diadema"));
 		Assert.Null(GameObject.Find("tutorial_dress"));
 		Assert.Equal(Vector3.zero, hat.transform.localPosition);
@@ -140,6 +142,7 @@ public class DressUpTests : GameTest
 
 	[Theory]
 	[InlineData("pantalon_azul", "falda", "camiseta")]
+	[InlineData("falda_azul", "pantalon", "camiseta")]
 	[InlineData("camiseta_azul", "rebeca", "pantalon")]
 	[InlineData("vestido_azul", "zapatos", "gafas")]
 	[InlineData("diadema_azul", "gorro", "zapatos")]
@@ -150,6 +153,22 @@ public class DressUpTests : GameTest
 		Dress(Garment("1_bebe", garment, typeof(ManagerRopaBebe)), true);
 		Assert.Null(Shown(babyFig, off));
 		Assert.NotNull(Shown(babyFig, kept));
+	}
+
+	[Fact]
+	public void Mother_KnittedGarmentInTheCategoryOpenAtLoadIsOffered()
+	{
+		Singleton.GetInstance().insertWear("bufanda", "rojo");
+		Scene5("zOcio_bufanda_rojo");
+		Assert.NotNull(GameObject.Find("1_mama/zOcio_bufanda_rojo"));
+	}
+
+	[Fact]
+	public void Mother_JewelGoesToItsOwnSlot()
+	{
+		Scene5();
+		Dress(Garment("1_mama", "joya_abajo_perla", typeof(ManagerRopaMadre)), true);
+		Assert.Equal(1, momFig.transform.FindChild("joya_abajo").childCount); // the sparkle on the dressed slot
 	}
 
 	[Theory]

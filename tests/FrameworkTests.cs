@@ -73,6 +73,19 @@ public class FrameworkTests : GameTest
 	}
 
 	[Fact]
+	public void PlayAnimatorUntilPlayedAgainBeforeTheEndCallsBackOnlyTheNewOne()
+	{
+		PlayAnimatorUntil until = Make("Baby", typeof(Animator), typeof(PlayAnimatorUntil)).GetComponent<PlayAnimatorUntil>();
+		int calls = 0;
+		until.Play("sleep", 0, () => calls++);
+		Run(0.5f);
+		until.Play("wake", 0, () => calls += 10);
+		Run(2f);
+		Assert.Equal(10, calls);
+		Assert.False(Logged("Exception"));
+	}
+
+	[Fact]
 	public void CounterCountsOnlyOnceStartedAndRestartsOnlyWhenAsked()
 	{
 		Assert.Equal(-1, Counter.Increase("taps"));

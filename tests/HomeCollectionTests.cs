@@ -80,6 +80,14 @@ public class HomeCollectionTests : GameTest
 		Assert.Equal(position, m.GetIngamePromoButton().position);
 	}
 
+	[Fact]
+	public void AnUnknownGroupWithNoDefaultConfigGetsNone()
+	{
+		PlayerPrefs.SetInt("AB_TYPE", 7);
+		Serve(s => s.Replace("\"defaultConfigId\": \"Android_A\"", "\"defaultConfigId\": \"\""));
+		Assert.Null(Manager().currentConfig);
+	}
+
 	[Theory]
 	[InlineData("", "app1,app2", "app1")]
 	[InlineData("app1,app2", "app3,app1", "app1")]

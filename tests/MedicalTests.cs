@@ -218,6 +218,21 @@ public class MedicalTests : SceneTest
 	}
 
 	[Theory]
+	[InlineData(typeof(EcografoDraggable))]
+	[InlineData(typeof(EcografiaDraggable))]
+	public void TheDraggedProbeZoomsInThenOutAgain(System.Type probeType)
+	{
+		Scene();
+		GameObject dragged = Put(root, "ecografo_drag", typeof(UI2DSprite), typeof(Animator), typeof(BoxCollider), probeType);
+		EngineHost.Frame();
+		dragged.SendMessage("ActivarEcografo");
+		Assert.Equal(1, scene.statusCamera);
+		Run(1.1f);
+		dragged.SendMessage("ActivarEcografo");
+		Assert.Equal(0, scene.statusCamera);
+	}
+
+	[Theory]
 	[InlineData(true, "boc_girl", "ecografia_nina")]
 	[InlineData(false, "boc_boy", "ecografia_nino")]
 	public void TheProbeHeldFourSecondsOnTheBellyShowsTheBabysSex(bool girl, string bubble, string image)
@@ -275,6 +290,8 @@ public class MedicalTests : SceneTest
 
 		Run(8.1f);
 		Assert.True(MomIn("idle2") && !termo.collider.enabled);
+		Run(0.6f);   // its collider is off, so no exit comes: it is given back all the same
+		Assert.True(termo.collider.enabled);
 		termo.SendMessage("OnCollisionExit", new Collision(mouth.collider));
 		Run(0.6f);
 

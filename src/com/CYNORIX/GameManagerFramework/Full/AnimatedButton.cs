@@ -37,8 +37,8 @@ namespace com.CYNORIX.GameManagerFramework.Full{
 					anim.PlayUnscaled(buttonIdle);
 				}
 				
-				anim.AddClip(buttonPressed,buttonPressed.name);
-				anim.AddClip(buttonReleased,buttonReleased.name);
+				if(buttonPressed != null) anim.AddClip(buttonPressed,buttonPressed.name);
+				if(buttonReleased != null) anim.AddClip(buttonReleased,buttonReleased.name);
 			}			
 		}
 		

@@ -34,6 +34,8 @@ namespace com.CYNORIX.GameManagerFramework.Full{
 			anim 			= GetComponent<Animator>();
 			anim.Play(animName);
 			
+			// A wait still running for an earlier Play is replaced by this one.
+			StopCoroutine("playing");
 			StartCoroutine("playing");
 		}
 		
@@ -42,6 +44,8 @@ namespace com.CYNORIX.GameManagerFramework.Full{
 		/// </summary>
 		protected IEnumerator playing()
 		{
+			// The animator enters the new state at its next update, so it is read after that.
+			yield return new WaitForEndOfFrame();
 			// get animation state
 			AnimatorStateInfo animinfo = anim.GetCurrentAnimatorStateInfo(layer);
 			// wait till its at the end

@@ -73,16 +73,16 @@ public class ConfigIngamePromoButton : MonoBehaviour {
         AndroidJavaClass    unityClass          = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
         AndroidJavaObject   unityActivity       = unityClass.GetStatic<AndroidJavaObject>("currentActivity");
         AndroidJavaObject   packageManager      = unityActivity.Call <AndroidJavaObject> ("getPackageManager");
-        AndroidJavaObject   linterIntent        = null;
+        AndroidJavaObject   launchIntent        = null;
 
         try {
-            linterIntent                        = packageManager.Call <AndroidJavaObject> ("getLaunchIntentForPackage", _ingamePromoButton.scheme);
-            unityActivity.Call ("startActivity", linterIntent);
+            launchIntent                        = packageManager.Call <AndroidJavaObject> ("getLaunchIntentForPackage", _ingamePromoButton.scheme);
+            unityActivity.Call ("startActivity", launchIntent);
         } catch (System.Exception except) {
             UnityEngine.Debug.Log (@"Error, Adroid app not installed " + except.Message);
         }
 
-        if (linterIntent == null) {
+        if (launchIntent == null) {
             LaunchOpenPopUpEvent ();
         }
         #elif UNITY_IOS && !UNITY_EDITOR

@@ -35,10 +35,10 @@ public class GACartTypeConfig : ScriptableObject
 	/// </summary>
 	public GACartType GetConfig(string sceneId)
 	{
-		GACartType config = GACartType.NONE;
-		if(configDictionary.TryGetValue(sceneId,out config))
+		GACartType cartType = GACartType.NONE;
+		if(configDictionary.TryGetValue(sceneId,out cartType))
 		{
-			return config;
+			return cartType;
 		}
 		else
 		{

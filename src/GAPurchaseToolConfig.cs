@@ -36,10 +36,10 @@ public class GAPurchaseToolConfig : ScriptableObject
 	/// </summary>
 	public GAPurchaseConfig GetPurchaseConfig(string purchaseId)
 	{
-		GAPurchaseConfig purchaseEvent = null;
-		if(purchaseDictionary.TryGetValue(purchaseId,out purchaseEvent))
+		GAPurchaseConfig config = null;
+		if(purchaseDictionary.TryGetValue(purchaseId,out config))
 		{
-			return purchaseEvent;
+			return config;
 		}
 		else
 		{

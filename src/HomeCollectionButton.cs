@@ -58,16 +58,16 @@ public class HomeCollectionButton : MonoBehaviour {
         AndroidJavaClass    unityClass          = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
         AndroidJavaObject   unityActivity       = unityClass.GetStatic<AndroidJavaObject>("currentActivity");
         AndroidJavaObject   packageManager      = unityActivity.Call <AndroidJavaObject> ("getPackageManager");
-        AndroidJavaObject   linterIntent        = null;
+        AndroidJavaObject   launchIntent        = null;
 
         try {
-            linterIntent                        = packageManager.Call <AndroidJavaObject> ("getLaunchIntentForPackage", scheme);
-            unityActivity.Call ("startActivity", linterIntent);
+            launchIntent                        = packageManager.Call <AndroidJavaObject> ("getLaunchIntentForPackage", scheme);
+            unityActivity.Call ("startActivity", launchIntent);
         } catch (System.Exception except) {
             UnityEngine.Debug.Log (@"Error, Adroid app not installed " + except.Message);
         }
 
-        if (linterIntent == null) {
+        if (launchIntent == null) {
             Application.OpenURL (url);
         }
         #elif UNITY_IOS && !UNITY_EDITOR

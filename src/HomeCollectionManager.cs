@@ -367,12 +367,12 @@ public class HomeCollectionManager : com.CYNORIX.GameManagerFramework.Base.Singl
 	{
 		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
-		AndroidJavaObject launcher = currentActivity.Call<AndroidJavaObject>("getPackageManager");
+		AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
 		
 		AndroidJavaObject launchIntent = null;
 		try
 		{
-			launchIntent = launcher.Call<AndroidJavaObject>("getLaunchIntentForPackage", button.scheme);
+			launchIntent = packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", button.scheme);
 		}
 		catch(System.Exception e)
 		{
@@ -393,12 +393,12 @@ public class HomeCollectionManager : com.CYNORIX.GameManagerFramework.Base.Singl
 	{
 		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
-		AndroidJavaObject launcher = currentActivity.Call<AndroidJavaObject>("getPackageManager");
+		AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
 		
 		AndroidJavaObject launchIntent = null;
 		try
 		{
-			launchIntent = launcher.Call<AndroidJavaObject>("getLaunchIntentForPackage", button.scheme);
+			launchIntent = packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", button.scheme);
 		}
 		catch(System.Exception e)
 		{
@@ -419,12 +419,12 @@ public class HomeCollectionManager : com.CYNORIX.GameManagerFramework.Base.Singl
 	{
 		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
-		AndroidJavaObject launcher = currentActivity.Call<AndroidJavaObject>("getPackageManager");
+		AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
 		
 		AndroidJavaObject launchIntent = null;
 		try
 		{
-			launchIntent = launcher.Call<AndroidJavaObject>("getLaunchIntentForPackage", popUp.scheme);
+			launchIntent = packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", popUp.scheme);
 		}
 		catch(System.Exception e)
 		{
@@ -626,8 +626,8 @@ public class HomeCollectionManager : com.CYNORIX.GameManagerFramework.Base.Singl
 	private void CanOpenUrlSpecialPromoPopUpCallback(string response)
 	{
 		string[] separator = new string[] {SPLIT_SEPARATOR};
-		SpecialPromoPopUp button = GetSpecialPromoPopUpForScheme(response.Split(separator, System.StringSplitOptions.None)[0]);
-		AssignSpecialPromoPopUpButton(button, bool.Parse(response.Split(separator, System.StringSplitOptions.None)[1]));
+		SpecialPromoPopUp popUp = GetSpecialPromoPopUpForScheme(response.Split(separator, System.StringSplitOptions.None)[0]);
+		AssignSpecialPromoPopUpButton(popUp, bool.Parse(response.Split(separator, System.StringSplitOptions.None)[1]));
 	}
 
 	private void GetDeviceTimeZoneCallback(string response)

@@ -15,9 +15,9 @@ public class ManagerDucha : MonoBehaviour
 	
 	void OnCollisionEnter (Collision collision)
 	{
-		string collisionObject = collision.gameObject.tag;
+		string collisionTag = collision.gameObject.tag;
 
-		if ( collisionObject == "suciedad" )
+		if ( collisionTag == "suciedad" )
 		{
 			// Only a crying or angry baby is switched to smiling; other states keep playing.
 			if ( animatorBebe.GetCurrentAnimatorStateInfo(0).IsName("bebe_negro_llora") ||
@@ -29,13 +29,13 @@ public class ManagerDucha : MonoBehaviour
 
 			managerSuciedad.cleanSuciedad();
 		}
-		else if ( collisionObject == "agua" )
+		else if ( collisionTag == "agua" )
 		{
 			ManagerAgua managerAgua = collision.gameObject.GetComponent<ManagerAgua>();
 
 			managerAgua.mojar();
 		}
-		else if ( collisionObject == "jabon")
+		else if ( collisionTag == "jabon")
 		{
 			// Soap bubbles are removed outright when rinsed.
 			Destroy(collision.gameObject);

@@ -17,9 +17,9 @@ public class ManagerEsponja : MonoBehaviour
 	
 	void OnTriggerEnter (Collider collision)
 	{
-		string collisionObject = collision.gameObject.tag;
+		string collisionTag = collision.gameObject.tag;
 		
-		switch(collisionObject)
+		switch(collisionTag)
 		{
 			case "zonaJabonosa" :
 				// Only one soap child per zone, so repeated passes do not stack bubbles.

@@ -6,10 +6,10 @@ using UnityEngine;
 /// </summary>
 public class ManagerEstetoscopio : UIDragDropItem {
 
-	private Transform parentTermo;
+	private Transform parentEstetoscopio;
 	private GameObject uiRoot;
-	Vector3 termoCollider;
-	Vector3 termoPosition;
+	Vector3 estetoscopioCollider;
+	Vector3 estetoscopioPosition;
 	GameObject pantalla;
 	BoxCollider boxCollider;
 
@@ -18,9 +18,9 @@ public class ManagerEstetoscopio : UIDragDropItem {
 	void Awake() {
 		uiRoot = GameObject.Find ("UI Root");
 		pantalla = uiRoot.transform.FindChild("estetoscopio_pantalla").gameObject;
-		parentTermo = transform.parent;
+		parentEstetoscopio = transform.parent;
 		boxCollider = GetComponent<BoxCollider>();
-		termoPosition = transform.localPosition;
+		estetoscopioPosition = transform.localPosition;
 
 		// analíticas
 		analyticsEC = gameObject.GetComponent<AnalyticsExcluyentChecker>();
@@ -72,7 +72,7 @@ public class ManagerEstetoscopio : UIDragDropItem {
 		size.x = 100;
 		size.y = 100;
 		// Stores the original collider size so enableCollider can restore it after the drag.
-		termoCollider = boxCollider.size;
+		estetoscopioCollider = boxCollider.size;
 		boxCollider.size = size;
 		boxCollider.center = transform.FindChild("collider_position").localPosition;
 		// The x and y taken from rotation are quaternion components, not Euler angles; only z = 90
@@ -92,9 +92,9 @@ public class ManagerEstetoscopio : UIDragDropItem {
 		uiRoot.transform.FindChild("Madre/HeartSon").GetComponent<BoxCollider>().enabled = false;
 		uiRoot.transform.FindChild("Madre/HeartMum").GetComponent<BoxCollider>().enabled = false;
 		pantalla.animation.Play("estetoscopio_salir");
-		transform.parent = parentTermo.transform;
+		transform.parent = parentEstetoscopio.transform;
 		iTween.RotateTo(gameObject, Vector3.zero, 0.5f);
-		iTween.MoveTo(gameObject, iTween.Hash("time", 0.5f, "position", termoPosition, "islocal", true));
+		iTween.MoveTo(gameObject, iTween.Hash("time", 0.5f, "position", estetoscopioPosition, "islocal", true));
 		
 		// analíticas
 		if(analyticsEC != null) {
@@ -103,7 +103,7 @@ public class ManagerEstetoscopio : UIDragDropItem {
 	}
 
 	private void enableCollider() {
-		boxCollider.size = termoCollider;
+		boxCollider.size = estetoscopioCollider;
 		boxCollider.center = Vector3.zero;
 		boxCollider.enabled = true;
 		uiRoot.transform.FindChild ("Madre").GetComponent<ManagerMadre>().activarPataditas();

@@ -26,14 +26,14 @@ public class ManagerJsonPromotionImage : MonoBehaviour
 	
 	IEnumerator Configure()
 	{
-		string url="";
+		string configUrl="";
 		string response = string.Empty;
 		
 		
-		url= "http://content.example/config/PromotionImageAndroid.json?NoCache=" + System.DateTime.Now.ToFileTime();
+		configUrl= "http://content.example/config/PromotionImageAndroid.json?NoCache=" + System.DateTime.Now.ToFileTime();
 		
-		WWW www = new WWW(url);
-		Debug.Log("URL "+url);
+		WWW www = new WWW(configUrl);
+		Debug.Log("URL "+configUrl);
 		float elapsedTime = 0.0f;
 		while (!www.isDone)
 		{

@@ -59,13 +59,13 @@ public class ManagerMovil : UIDragDropItem
 
 		currentMovil = NGUITools.AddChild(gameObject, Resources.Load("Prefabs/" + fileName) as GameObject);
 
-		BoxCollider thisBoxCollider = currentMovil.GetComponent<BoxCollider>();
+		BoxCollider movilBoxCollider = currentMovil.GetComponent<BoxCollider>();
 		// The prefab's own collider is turned off and its size and centre copied to this holder,
 		// so touches and drags hit the holder.
-		thisBoxCollider.enabled = false;
+		movilBoxCollider.enabled = false;
 
-		boxCollider.size = new Vector3(thisBoxCollider.size.x, thisBoxCollider.size.y, thisBoxCollider.size.z);
-		boxCollider.center = new Vector3(thisBoxCollider.center.x, thisBoxCollider.center.y, thisBoxCollider.center.z);
+		boxCollider.size = new Vector3(movilBoxCollider.size.x, movilBoxCollider.size.y, movilBoxCollider.size.z);
+		boxCollider.center = new Vector3(movilBoxCollider.center.x, movilBoxCollider.center.y, movilBoxCollider.center.z);
 
 		// Looked up on the new mobile, since the old one is not destroyed until the end of the frame.
 		Animation anim = currentMovil.GetComponentInChildren<Animation> ();
@@ -192,9 +192,9 @@ public class ManagerMovil : UIDragDropItem
 			if ( clips.Length > 0 )
 			{
 				// The integer Range excludes the maximum, so the index stays within the array.
-				int num = Random.Range(0, clips.Length);
+				int clipIndex = Random.Range(0, clips.Length);
 				
-				AS.clip = clips[num];
+				AS.clip = clips[clipIndex];
 				AS.Play();
 			}
 		}

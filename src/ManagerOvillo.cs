@@ -17,8 +17,8 @@ public class ManagerOvillo : MonoBehaviour {
 	public string clipsRandom;
 
 	private Vector2 delta;
-	private Vector2 lastPos;
-	private Animation thisAnimation;
+	private Vector2 lastDelta;
+	private Animation prendaAnimation;
 	private float timer;
 	private bool isTouching;
 	private bool isExitCajon;
@@ -42,7 +42,7 @@ public class ManagerOvillo : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		isTouching = false;
-		thisAnimation = prenda.GetComponent<Animation>();
+		prendaAnimation = prenda.GetComponent<Animation>();
 		delta = Vector2.zero;
 		timer = 0f;
 	}
@@ -58,11 +58,11 @@ public class ManagerOvillo : MonoBehaviour {
 			// keep it going.
 			if(timer >= 0.2f){
 				manos.enabled = false;
-				if(thisAnimation != null)
+				if(prendaAnimation != null)
 				{
 					// The clip name is built from the garment's object name, so each garment
 					// prefab needs a matching "tejer_" clip.
-					thisAnimation["tejer_" + prenda.transform.name].speed = 0;
+					prendaAnimation["tejer_" + prenda.transform.name].speed = 0;
 					particulaBrillo.SetActive(false);
 				}
 			}
@@ -73,8 +73,8 @@ public class ManagerOvillo : MonoBehaviour {
 	
 	void OnPress(bool press) {
 		
-		thisAnimation = prenda.GetComponent<Animation>();
-		Debug.Log(thisAnimation.transform.name);
+		prendaAnimation = prenda.GetComponent<Animation>();
+		Debug.Log(prendaAnimation.transform.name);
 		
 		if(press){
 			isTouching = true;
@@ -83,7 +83,7 @@ public class ManagerOvillo : MonoBehaviour {
 			isTouching = false;	
 			manos.enabled = false;
 			particulaBrillo.SetActive(false);
-			thisAnimation["tejer_" + prenda.transform.name].speed = 0;
+			prendaAnimation["tejer_" + prenda.transform.name].speed = 0;
 		}
 		
 		timer = 0f;
@@ -93,19 +93,19 @@ public class ManagerOvillo : MonoBehaviour {
 	void OnDrag() {
 		
 		timer = 0f;
-		lastPos = delta;
+		lastDelta = delta;
 		delta = UICamera.currentTouch.delta; 
 		
 		if(Mathf.Abs(delta.x) > Mathf.Abs(delta.y)){
 			// Either the first test or the second always holds, so every mostly-horizontal drag
 			// counts as a stitch.
-			if(Mathf.Abs(lastPos.x) >= Mathf.Abs(delta.x) + 10 ||  Mathf.Abs(lastPos.x) <= Mathf.Abs(delta.x) + 10){
+			if(Mathf.Abs(lastDelta.x) >= Mathf.Abs(delta.x) + 10 ||  Mathf.Abs(lastDelta.x) <= Mathf.Abs(delta.x) + 10){
 				// The first real stitch removes the tutorial for good.
 				Destroy(tutorial);
 				manos.enabled = true;
 				manos.Play("tejer");
-				thisAnimation.Play("tejer_" + prenda.transform.name);
-				thisAnimation["tejer_" + prenda.transform.name].speed = Mathf.Lerp(0, 1, Mathf.Abs(delta.x) / velocidadPuntada);
+				prendaAnimation.Play("tejer_" + prenda.transform.name);
+				prendaAnimation["tejer_" + prenda.transform.name].speed = Mathf.Lerp(0, 1, Mathf.Abs(delta.x) / velocidadPuntada);
 				particulaBrillo.SetActive(true);
 				
 				if(!AS.isPlaying) playSound(clipsRandom);
@@ -130,7 +130,7 @@ public class ManagerOvillo : MonoBehaviour {
 		 
 		auxPrenda = prenda;
 		
-		thisAnimation.enabled = false;
+		prendaAnimation.enabled = false;
 		manos.enabled = false;
 		particulaBrillo.SetActive(false);
 		gameObject.GetComponent<BoxCollider>().enabled = false;

@@ -7,9 +7,9 @@ public class ManagerPeine : MonoBehaviour
 {	
 	void OnCollisionEnter (Collision collision)
 	{
-		string collisionObject = collision.gameObject.tag;
+		string collisionTag = collision.gameObject.tag;
 		
-		switch(collisionObject)
+		switch(collisionTag)
 		{
 		case "pelo":
 			ManagerPelo managerPelo = collision.gameObject.GetComponent<ManagerPelo>();

@@ -25,9 +25,9 @@ public class ManagerSound : MonoBehaviour {
 		if (path.Contains (";")) {
 			string clipsString = path.Split(';')[1];
 			path = path.Split(';')[0];
-			int controlCount = clipsString.Split(',').Length;
-			AudioClip[] clips = new AudioClip[controlCount];
-			for (int i=0; i<controlCount; i++) {
+			int numClips = clipsString.Split(',').Length;
+			AudioClip[] clips = new AudioClip[numClips];
+			for (int i=0; i<numClips; i++) {
 				clips [i] = Resources.Load (path + (clipsString.Split (',')[i])) as AudioClip;
 			}
 			if (clips.Length > 0){

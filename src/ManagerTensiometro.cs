@@ -56,8 +56,8 @@ public class ManagerTensiometro : MonoBehaviour {
 			// Steps 3, 6, 9 and 12 play inflado_01 to inflado_04; at 12 the cycle locks and is
 			// marked -1.
 			if(clicks%3 == 0) {
-				int num = clicks/3;
-				tensiometro.animation.Play("tensiometro_inflado_0"+num.ToString());
+				int inflateStep = clicks/3;
+				tensiometro.animation.Play("tensiometro_inflado_0"+inflateStep.ToString());
 				if(clicks >= maxValue) {
 					isAnimating = true;
 					clicks = -1;

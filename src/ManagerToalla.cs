@@ -17,9 +17,9 @@ public class ManagerToalla : MonoBehaviour
 	
 	void OnCollisionEnter (Collision collision)
 	{
-		string collisionObject = collision.gameObject.tag;
+		string collisionTag = collision.gameObject.tag;
 		
-		switch(collisionObject)
+		switch(collisionTag)
 		{
 		case "agua":
 			ManagerAgua managerAgua = collision.gameObject.GetComponent<ManagerAgua>();
@@ -70,9 +70,9 @@ public class ManagerToalla : MonoBehaviour
 			if ( clips.Length > 0 )
 			{
 				// The integer Range excludes the maximum, so the index stays within the array.
-				int num = Random.Range(0, clips.Length);
+				int clipIndex = Random.Range(0, clips.Length);
 				
-				AS.clip = clips[num];
+				AS.clip = clips[clipIndex];
 				AS.Play();
 			}
 		}

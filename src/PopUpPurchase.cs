@@ -73,8 +73,8 @@ public class PopUpPurchase : MonoBehaviour {
 		
 	}
 
-	public void setInAppIDs(Payment iAppID){
-		payment = iAppID;
+	public void setInAppIDs(Payment selectedPayment){
+		payment = selectedPayment;
 		inAppPurchaseID = payment.bundleId;
 		inAppPurchaseID2 = payment.bundleId2;
 		Debug.Log("EL PAGO 1 SOLICITADO ES "+payment.bundleId);
@@ -327,17 +327,17 @@ public class PopUpPurchase : MonoBehaviour {
 		showPopUpInfo (LocalizationManager.getInstance ().GetText ("conection_store_failed"));
 	}
 
-	private void OnTransactionCompleted(string args) {
+	private void OnTransactionCompleted(string productId) {
 
-		AnalyticsManager.GetInstance().TrackPurchaseOk(args);
+		AnalyticsManager.GetInstance().TrackPurchaseOk(productId);
 
 			Debug.Log("*** OnTransactionCompleted");
 
-		if(args != null){
-			if(args == inAppPurchaseIDAll) {
+		if(productId != null){
+			if(productId == inAppPurchaseIDAll) {
 				GAdsLibBinding.StopServingAds();
 			}
-			IAPProduct product = UIManager.GetProduct(args);
+			IAPProduct product = UIManager.GetProduct(productId);
 			buyingInApp = false;
 			UIManager uiManager = GameObject.Find("UI Root").GetComponent<UIManager>();
 			if(product != null){
@@ -354,9 +354,9 @@ public class PopUpPurchase : MonoBehaviour {
 		showPopUpInfo (LocalizationManager.getInstance ().GetText ("purcharse_done"));
 	}
 
-	private void OnTransactionFailed(string args) {
+	private void OnTransactionFailed(string productId) {
 
-		AnalyticsManager.GetInstance().TrackPurchaseCancel(args);
+		AnalyticsManager.GetInstance().TrackPurchaseCancel(productId);
 
 		Debug.Log("*** OnTransactionFailed");
 
@@ -365,13 +365,13 @@ public class PopUpPurchase : MonoBehaviour {
 			buyingInApp = false;
 	}
 	
-	private void OnRestorationCompleted(string args) {
+	private void OnRestorationCompleted(string productId) {
 		Debug.Log("*** OnRestorationCompleted");
-		if(args != null){
-			if(args == inAppPurchaseIDAll) {
+		if(productId != null){
+			if(productId == inAppPurchaseIDAll) {
 				GAdsLibBinding.StopServingAds();
 			}
-			IAPProduct product = UIManager.GetProduct(args);
+			IAPProduct product = UIManager.GetProduct(productId);
 			buyingInApp = false;
 			UIManager uiManager = GameObject.Find("UI Root").GetComponent<UIManager>();
 			if(product != null){

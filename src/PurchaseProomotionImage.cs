@@ -66,13 +66,13 @@ public class PurchaseProomotionImage : MonoBehaviour {
 		buyingInApp = false;
 	}
 
-	private void OnTransactionCompleted(string args) {
+	private void OnTransactionCompleted(string productId) {
 		
 		Debug.Log("*** OnTransactionCompleted");
 		
-		if(args != null){
+		if(productId != null){
 			
-			IAPProduct product = UIManager.GetProduct(args);
+			IAPProduct product = UIManager.GetProduct(productId);
 			buyingInApp = false;
 			UIManager uiManager = GameObject.Find("UI Root").GetComponent<UIManager>();
 			if(product != null){

@@ -50,21 +50,21 @@ public class RemoteTextureManager : SingletonGameObjectCYNORIX<RemoteTextureMana
 		else
 		{
 			Debug.Log("Load TEx2 " + www.texture);
-			Texture2D texCar = null;
-			texCar = new Texture2D(512, 512, TextureFormat.ARGB32, false);
-			texCar.filterMode = FilterMode.Trilinear;//optional
-			texCar.wrapMode = TextureWrapMode.Clamp;
-			www.LoadImageIntoTexture(texCar);
+			Texture2D downloadedTexture = null;
+			downloadedTexture = new Texture2D(512, 512, TextureFormat.ARGB32, false);
+			downloadedTexture.filterMode = FilterMode.Trilinear;//optional
+			downloadedTexture.wrapMode = TextureWrapMode.Clamp;
+			www.LoadImageIntoTexture(downloadedTexture);
 			
-			if ( texCar == null){
-				Debug.Log ("Can't find texCar");
+			if ( downloadedTexture == null){
+				Debug.Log ("Can't find downloadedTexture");
 				callback(null, true);
 			} else {
-				Debug.Log ("Find texCar");
+				Debug.Log ("Find downloadedTexture");
 			}
 			
-			texCar.Apply();
-			callback(texCar, false);
+			downloadedTexture.Apply();
+			callback(downloadedTexture, false);
 		}
 
 		www.Dispose();
@@ -87,19 +87,19 @@ public class RemoteTextureManager : SingletonGameObjectCYNORIX<RemoteTextureMana
 		}
 		else
 		{
-			Texture2D texCar = null;
-			texCar = new Texture2D(512, 512, TextureFormat.ARGB32, false);
-			www.LoadImageIntoTexture(texCar);
+			Texture2D downloadedTexture = null;
+			downloadedTexture = new Texture2D(512, 512, TextureFormat.ARGB32, false);
+			www.LoadImageIntoTexture(downloadedTexture);
 			
-			if ( texCar == null){
-				Debug.Log ("Can't find texCar");
+			if ( downloadedTexture == null){
+				Debug.Log ("Can't find downloadedTexture");
 				callback(null, true, button);
 			} else {
-				Debug.Log ("Find texCar");
+				Debug.Log ("Find downloadedTexture");
 			}
 			
-			texCar.Apply();
-			callback(texCar, false, button);
+			downloadedTexture.Apply();
+			callback(downloadedTexture, false, button);
 		}
 
 		www.Dispose();

@@ -21,12 +21,12 @@ public class RemoveSprite : MonoBehaviour {
 		if(enabled) {
 
 			UI2DSprite[] images = GetComponentsInChildren<UI2DSprite>(true);
-			foreach(UI2DSprite i in images) {
+			foreach(UI2DSprite image in images) {
 
-				if (i != null) {
+				if (image != null) {
 					
-					Resources.UnloadAsset(i.mainTexture);
-					Resources.UnloadAsset(i.sprite2D);
+					Resources.UnloadAsset(image.mainTexture);
+					Resources.UnloadAsset(image.sprite2D);
 				}
 			}
 		}

@@ -45,12 +45,12 @@ public class SpecialPromoButton : MonoBehaviour {
 
 		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
-		AndroidJavaObject launcher = currentActivity.Call<AndroidJavaObject>("getPackageManager");
+		AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
 		
 		AndroidJavaObject launchIntent = null;
 		try
 		{
-			launchIntent = launcher.Call<AndroidJavaObject>("getLaunchIntentForPackage", scheme);
+			launchIntent = packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", scheme);
 			currentActivity.Call("startActivity", launchIntent);
 
 		}

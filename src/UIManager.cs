@@ -624,18 +624,18 @@ public class UIManager : MonoBehaviour
 	private void changeInactiveSprites(GameObject go, string mom)
 	{
 		foreach(Transform child in go.transform){
-			UI2DSprite child_gameObject = child.GetComponent<UI2DSprite> ();
-			if(child_gameObject!=null){
-				string nameNino = child_gameObject.sprite2D.name;
+			UI2DSprite childSprite = child.GetComponent<UI2DSprite> ();
+			if(childSprite!=null){
+				string nameNino = childSprite.sprite2D.name;
 				if (nameNino.Contains("negro")) {
 					string newNameNino = nameNino.Replace("negro", mom);
 					Debug.Log("** "+newNameNino);
 					new2dSprite = Resources.Load<Sprite>("Sprites/bebes/"+newNameNino);
 
-					Resources.UnloadAsset(child_gameObject.sprite2D);
-					Resources.UnloadAsset(child_gameObject.mainTexture);
-					child_gameObject.sprite2D = new2dSprite;
-					child_gameObject.MakePixelPerfect();
+					Resources.UnloadAsset(childSprite.sprite2D);
+					Resources.UnloadAsset(childSprite.mainTexture);
+					childSprite.sprite2D = new2dSprite;
+					childSprite.MakePixelPerfect();
 				}
 			}
 		}
@@ -653,14 +653,14 @@ public class UIManager : MonoBehaviour
 
 	public void instanciatePopUp(string popUpName, string text)
 	{
-		var prefabUniversity = Resources.Load(popUpName) as GameObject;
+		var prefabPopUp = Resources.Load(popUpName) as GameObject;
 		var parent = GameObject.Find("UI Root");
-		prefabUniversity = NGUITools.AddChild(parent, prefabUniversity);
-		prefabUniversity.name = popUpName;
+		prefabPopUp = NGUITools.AddChild(parent, prefabPopUp);
+		prefabPopUp.name = popUpName;
 		
 		if(text != null)
 		{
-			prefabUniversity.SendMessage("setText", text);
+			prefabPopUp.SendMessage("setText", text);
 		}
 	}
 

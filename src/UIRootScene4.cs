@@ -507,14 +507,14 @@ public class UIRootScene4 : UIManager
 	/// Returns 0 for dress-up, 1 for care page 1 and 2 for any other care page.
 	/// </summary>
 	public int obtainCurrentSubScene(){
-		int num = 0;
+		int subScene = 0;
 		if(isFirtSubscene){
-			num = 0;
+			subScene = 0;
 		}else if(currentScrollPage == 1){
-			num = 1;
+			subScene = 1;
 		}else{
-			num = 2;
+			subScene = 2;
 		}
-		return num;
+		return subScene;
 	}
 }

@@ -57,10 +57,10 @@ namespace com.CYNORIX.GameManagerFramework.Full{
 			
 			// Cleared before invoking, so the callback runs once and may call Play again without
 			// its new callback being dropped.
-			System.Action newCallback 	= callback;
+			System.Action finishedCallback 	= callback;
 			callback 					= null;
 
-			newCallback();
+			finishedCallback();
 			
 		}
 		

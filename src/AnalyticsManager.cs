@@ -231,8 +231,7 @@ public class AnalyticsManager : MonoBehaviour
 	{
 		if(mono != null)
 		{
-			GameObject goMono = mono.gameObject;			
-			Destroy(goMono);
+			Destroy(mono.gameObject);
 		}
 	}
 }

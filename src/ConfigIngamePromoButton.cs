@@ -112,8 +112,8 @@ public class ConfigIngamePromoButton : MonoBehaviour {
     }
 
     public void SetButtonPosition (IngamePromoButtonPosition position) {
-        float offsetX       = (int) position == (int) IngamePromoButtonPosition.HOME ? OFFSET_X_HOME : OFFSET_X_ACTIVITY;
-        float offsetY       = (int) position == (int) IngamePromoButtonPosition.HOME ? OFFSET_Y_HOME : OFFSET_Y_ACTVITY;
+        float offsetX       = position == IngamePromoButtonPosition.HOME ? OFFSET_X_HOME : OFFSET_X_ACTIVITY;
+        float offsetY       = position == IngamePromoButtonPosition.HOME ? OFFSET_Y_HOME : OFFSET_Y_ACTVITY;
         Vector2 offset      = new Vector2 (offsetX, offsetY);
         parentRect.anchoredPosition = offset;
     }
@@ -130,10 +130,8 @@ public class ConfigIngamePromoButton : MonoBehaviour {
     }
 
     private bool ShouldShowIngamePromoButton () {
-        bool ret = SingletonGameObjectCYNORIX <HomeCollectionManager>.Instance.currentConfig.ingamePromoActive
+        return SingletonGameObjectCYNORIX <HomeCollectionManager>.Instance.currentConfig.ingamePromoActive
         && KEY_SCENES.Contains (Application.loadedLevelName);
-
-        return ret;
     }
     //--------------------------------------
     // CALLBACKS

@@ -110,8 +110,7 @@ public class HomeCollectionManager : com.CYNORIX.GameManagerFramework.Base.Singl
 
 	public string AppIdForScheme(string scheme)
 	{
-		var appId = scheme;
-		return appId;
+		return scheme;
 	}
 
 	public List<HCConfigButton> GetFinalButtons()
@@ -225,11 +224,7 @@ public class HomeCollectionManager : com.CYNORIX.GameManagerFramework.Base.Singl
 			currentLanguage = "English";
 		}
 
-		string iconPath = string.Empty;
-		
-		iconPath = localConfig.configList.imagePathPromotions + currentLanguage + "/";
-
-		return iconPath;
+		return localConfig.configList.imagePathPromotions + currentLanguage + "/";
 	}
 
 	public string GetImagePathForSpecialPromoPopUp()

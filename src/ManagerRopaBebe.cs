@@ -46,8 +46,8 @@ public class ManagerRopaBebe : UIDragDropItem {
 	private void Awake()
 	{
 		this.realParent = transform.parent.gameObject;
-		this.rigidBody = this.gameObject.GetComponent<Rigidbody>() as Rigidbody;
-		this.boxCollider = this.gameObject.GetComponent<BoxCollider>() as BoxCollider;
+		this.rigidBody = this.gameObject.GetComponent<Rigidbody>();
+		this.boxCollider = this.gameObject.GetComponent<BoxCollider>();
 
 		this.rigidbody.isKinematic = true;
 

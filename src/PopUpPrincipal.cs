@@ -81,8 +81,7 @@ public class PopUpPrincipal : MonoBehaviour {
 
 
 	private void setText(string newText) {
-		Transform p = gameObject.transform.FindChild("popUp/text");
-		UILabel label = p.GetComponent<UILabel>();
+		UILabel label = gameObject.transform.FindChild("popUp/text").GetComponent<UILabel>();
 		label.text = newText;
 	}
          

@@ -52,7 +52,7 @@ public class UIRootScene3b : UIManager {
 		
 		// The yarn colour is read from the centre pixel of the ball sprite; the texture must be
 		// readable.
-		color = myOvillo.sprite2D.texture.GetPixel((int)myOvillo.sprite2D.texture.width/2,(int)myOvillo.sprite2D.texture.height/2);
+		color = myOvillo.sprite2D.texture.GetPixel(myOvillo.sprite2D.texture.width/2,myOvillo.sprite2D.texture.height/2);
 		
 		hebra.color = color;
 		

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J6: activities in scene 3: the cravings (the food the mother thinks of, given on her mouth), the iPod and her dance.</summary>
+/// <summary>Activities in scene 3: the cravings (the food the mother thinks of, given on her mouth), the iPod and her dance.</summary>
 public class ActivitiesTests : SceneTest
 {
 	GameObject root, mom, mouth, menu, shelf, craving, apple, ipod, playButton, btnIpod;
@@ -59,7 +59,7 @@ public class ActivitiesTests : SceneTest
 	}
 
 	[Fact]
-	public void J6_TheAppleOpensTheCravingsAndTheFoodSheThinksOfIsEaten()
+	public void TheAppleOpensTheCravingsAndTheFoodSheThinksOfIsEaten()
 	{
 		Scene();
 		root.SendMessage("touchApple", apple);

@@ -15,7 +15,7 @@ public class AdsTests : ServiceTest
 	}
 
 	[Fact]
-	public void J12_AnInterstitialEveryOtherSceneAndNoneAfterTheAllAppPurchase()
+	public void AnInterstitialEveryOtherSceneAndNoneAfterTheAllAppPurchase()
 	{
 		Boot();
 		Visit(1);

@@ -11,7 +11,7 @@ public class AnalyticsTests : ServiceTest
 	static string LastGA() { return GameAnalytics.DesignEvents.Last().eventName; }
 
 	[Fact]
-	public void J13_APurchaseReachesAdjustWithItsTierAndGameAnalyticsWithItsItemAndCart()
+	public void APurchaseReachesAdjustWithItsTierAndGameAnalyticsWithItsItemAndCart()
 	{
 		PersistenceManager.SaveInt("AB_TYPE", (int)ABType.B);
 		AnalyticsManager analytics = Scene0.Analytics();

@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// J8: baby care in scene 4 (decoration, pages, nappy, bath, bottle, pacifier, cream, talc, toys, dirt, balloons).
+// Baby care in scene 4 (decoration, pages, nappy, bath, bottle, pacifier, cream, talc, toys, dirt, balloons).
 public class BabyCareTests : ScenePlayTest
 {
 	UIRootScene4 root;
@@ -119,7 +119,7 @@ public class BabyCareTests : ScenePlayTest
 	static bool Home(GameObject g) { return g.transform.parent.name == "menuCuidados" && g.transform.localPosition == new Vector3(50, 60, 0); }
 
 	[Fact]
-	public void J8_WetBabyGetsAFreshNappy()
+	public void WetBabyGetsAFreshNappy()
 	{
 		Scene4(true);
 		Next(); // dress-up -> care, page 1

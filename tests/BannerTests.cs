@@ -22,7 +22,7 @@ public class BannerTests : ScenePlayTest
 	}
 
 	[Fact]
-	public void J16_BannerShowsInAListedCountryAndOpensItsLink()
+	public void BannerShowsInAListedCountryAndOpensItsLink()
 	{
 		EngineHost.WwwBase = ServerFolder;
 		GameObject banner = HomeBanner();

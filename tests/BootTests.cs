@@ -19,7 +19,7 @@ public class BootTests : GameTest
 	static ManagerPayment Payments { get { return Object.FindObjectOfType<ManagerPayment>(); } }
 
 	[Fact]
-	public void J1_BootDrawsTheGroupStartsAnalyticsAndReachesHome()
+	public void BootDrawsTheGroupStartsAnalyticsAndReachesHome()
 	{
 		EngineHost.WwwBase = ServerFolder;
 		BootToHome();

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J9: dress-up in scene 5. Garment art used: Resources/Sprites/ropa_bebe/zOcio_gorro_rojo and body_rosa_01..03 (blank).
+// Dress-up in scene 5. Garment art used: Resources/Sprites/ropa_bebe/zOcio_gorro_rojo and body_rosa_01..03 (blank).
 public class DressUpTests : GameTest
 {
 	GameObject ui, babyFig, momFig, figure;
@@ -98,7 +98,7 @@ public class DressUpTests : GameTest
 	}
 
 	[Fact]
-	public void J9_KnittedHatIsOfferedAndDressesTheBaby()
+	public void KnittedHatIsOfferedAndDressesTheBaby()
 	{
 		Singleton.GetInstance().insertWear("gorro", "rojo"); // knitted in the knitting scene
 		UIRootScene5 root = Scene5();

@@ -13,7 +13,7 @@ public class FinalSceneTests : ScenePlayTest
 	}
 
 	[Fact]
-	public void J10_SavePhotoWritesAPngAndSaysItWasSaved()
+	public void SavePhotoWritesAPngAndSaysItWasSaved()
 	{
 		FinalScene(true).SendMessage("saveImage");
 		string[] photos = Directory.GetFiles(Application.persistentDataPath, "screen_1080x1920_*.png");

@@ -6,7 +6,7 @@ using Xunit;
 public class FrameworkTests : GameTest
 {
 	[Fact]
-	public void J18_AnimatedButtonTappedInPauseSendsItsActionAndPlaysPressedThenReleased()
+	public void AnimatedButtonTappedInPauseSendsItsActionAndPlaysPressedThenReleased()
 	{
 		Time.timeScale = 0f;
 		AnimatedButton button = Button(out Animation anim);

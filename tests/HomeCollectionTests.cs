@@ -16,7 +16,7 @@ public class HomeCollectionTests : GameTest
 	const string App = "com.example.promo.";
 
 	[Fact]
-	public void J15_HomeCollectionShowsTheAppsNotInstalledAndOpensTheirStorePage()
+	public void HomeCollectionShowsTheAppsNotInstalledAndOpensTheirStorePage()
 	{
 		PlayerPrefs.SetInt("AB_TYPE", 0);
 		Serve(s => s.Replace("promo.app2\", \"promotionImage\": \"\"", "promo.app2\", \"promotionImage\": \"app2.png\""));

@@ -18,7 +18,7 @@ public class HomeTests : ScenePlayTest
 	}
 
 	[Fact]
-	public void J3_PickingAFreeMotherOpensThePopMenu()
+	public void PickingAFreeMotherOpensThePopMenu()
 	{
 		UIManager home = Scene(typeof(UIRootScene1), 1);
 		MenuPrefab();

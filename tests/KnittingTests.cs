@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J7: knitting in scene 7: pick a wear and a yarn, knit it; the garment is kept for the dress-up scene.</summary>
+/// <summary>Knitting in scene 7: pick a wear and a yarn, knit it; the garment is kept for the dress-up scene.</summary>
 public class KnittingTests : SceneTest
 {
 	GameObject root, drag, drawer, shine, tutorial, wearButton, red;
@@ -72,7 +72,7 @@ public class KnittingTests : SceneTest
 	}
 
 	[Fact]
-	public void J7_AWearKnittedInTheChosenYarnIsKeptForTheDressUpScene()
+	public void AWearKnittedInTheChosenYarnIsKeptForTheDressUpScene()
 	{
 		Scene();
 		root.SendMessage("selectWear", wearButton);

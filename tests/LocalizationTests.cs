@@ -4,7 +4,7 @@ using Xunit;
 public class LocalizationTests : GameTest
 {
 	[Fact]
-	public void J14_TextsComeInTheDeviceLanguage()
+	public void TextsComeInTheDeviceLanguage()
 	{
 		EngineHost.Language = SystemLanguage.French;
 		Assert.Equal("Achat effectué. Merci !", LocalizationManager.getInstance().GetText("purcharse_done"));

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J5: medical care in scene 2: vitamins and fever, blood pressure, ultrasound, stethoscope, thermometer, zoom.</summary>
+/// <summary>Medical care in scene 2: vitamins and fever, blood pressure, ultrasound, stethoscope, thermometer, zoom.</summary>
 public class MedicalTests : SceneTest
 {
 	GameObject root, bkg, mom, mouth, bar, gauge, valve, thought, screen, probe, pill, termo, stetho;
@@ -90,7 +90,7 @@ public class MedicalTests : SceneTest
 	}
 
 	[Fact]
-	public void J5_AVitaminOnTheMouthRaisesTheBarAndStepsTheFeverDown()
+	public void AVitaminOnTheMouthRaisesTheBarAndStepsTheFeverDown()
 	{
 		FeverPrefab();
 		Scene();

@@ -125,7 +125,7 @@ public abstract class ScenePlayTest : GameTest
 public class NavigationTests : ScenePlayTest
 {
 	[Fact]
-	public void J2_ArrowsLoadTheNextAndThePreviousScene()
+	public void ArrowsLoadTheNextAndThePreviousScene()
 	{
 		Scene(typeof(UIRootScene3), 3).SendMessage("goNextScene");
 		EngineHost.Frame();

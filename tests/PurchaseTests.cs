@@ -92,7 +92,7 @@ public class PurchaseTests : ServiceTest
 	}
 
 	[Fact]
-	public void J11_TheStoreRefusesAnUnpaidPurchaseAndAPaidOneUnlocksItsItem()
+	public void TheStoreRefusesAnUnpaidPurchaseAndAPaidOneUnlocksItsItem()
 	{
 		DressUp();
 		Assert.Equal(new[] { "mama_sombrero_rojo", "mama_vestido_rosa", "mama_vestido_verde" }, Locked());

@@ -68,11 +68,11 @@ public abstract class SceneTest : GameTest, IDisposable
 	}
 }
 
-/// <summary>J4: the mother and the baby take the colours of the mother chosen at home.</summary>
+/// <summary>The mother and the baby take the colours of the mother chosen at home.</summary>
 public class RecolourTests : SceneTest
 {
 	[Fact]
-	public void J4_TheChosenMotherIsRecolouredWhenHerSceneStarts()
+	public void TheChosenMotherIsRecolouredWhenHerSceneStarts()
 	{
 		MotherRecolouredAtStart(3, "negra_scn2");   // activities (as medical care): the scene's own mother, from the care folder
 	}

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J17: sound on/off, random clips, songs. Blank clips used: Resources/Sounds/placeholder/blank_a and blank_b.
+// Sound on/off, random clips, songs. Blank clips used: Resources/Sounds/placeholder/blank_a and blank_b.
 public class SoundTests : GameTest
 {
 	const string Icon = "pop/popUp/menu/MenuRosaArribaRoot/MenuRosaArriba/borde_superior/root/btn_sonido_off/btn_sonido_on";
@@ -23,7 +23,7 @@ public class SoundTests : GameTest
 	}
 
 	[Fact]
-	public void J17_SoundButtonMutesAndTheChoiceOutlivesARestart()
+	public void SoundButtonMutesAndTheChoiceOutlivesARestart()
 	{
 		UIButtonMessage button;
 		GameObject on = Scene(out button);

@@ -49,8 +49,7 @@ public class PopUpHome : MonoBehaviour {
 	}
 
 	private void setText(string newText) {
-		Transform p = gameObject.transform.FindChild("popUp/text");
-		UILabel label = p.GetComponent<UILabel>();
+		UILabel label = gameObject.transform.FindChild("popUp/text").GetComponent<UILabel>();
 		label.text = newText;
 	}
 }
